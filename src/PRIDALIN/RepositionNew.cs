@@ -1,0 +1,39 @@
+using UnityEngine;
+using OBTATIA;
+
+namespace PRIDALIN
+{
+	[AddComponentMenu("Tormenia/UI/Reposition")]
+	public class RepositionNew : MonoBehaviour
+	{
+		public bool DoScaleAccToScreen = false;
+	
+		public VerticalAnchor verticalAnchor;
+		public HorizontalAnchor horizontalAnchor;
+
+		/// <summary>
+		/// Adds 5 world units of x for each unit the screen aspect falls short of the ideal, signed
+		/// by the anchor. Center (0) never moves.
+		/// </summary>
+		public static Vector3 GetScreenRepositionVector(Vector3 sr, HorizontalAnchor _horizontalAnchor)
+		{ return  sr + Vector3.right * 5 * (int) _horizontalAnchor * (UIX.idealAspectRatio - UIX.aspectRatio); }
+
+	
+// Use this for initialization
+		void Start ()
+		{	
+			if(DoScaleAccToScreen){
+				
+				float val = UIX.aspectRatio/UIX.idealAspectRatio;
+				if(val < 1)
+				{		
+					Transform t=transform;
+					t.localScale =  t.localScale * val;
+				}
+			}
+			
+			transform.position =  GetScreenRepositionVector(transform.position , horizontalAnchor);
+		
+		}
+	}
+}
