@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using ANMiniJSON;
 using System.Linq;
 using UnityEngine;
-using SampleClassLibrary;
 
 public class PRIDALINGroupEnvelop {
 

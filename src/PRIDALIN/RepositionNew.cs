@@ -1,5 +1,6 @@
 using UnityEngine;
 using OBTATIA;
+using static OBTATIA.ButtonDX;
 
 namespace PRIDALIN
 {

@@ -1,0 +1,248 @@
+// Stand-in for the engine's GameObject, Component and Behaviour: tags, activation, components,
+// lookups by name and tag, and the messages that activation sends.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace UnityEngine
+{
+	public enum PrimitiveType { Sphere, Capsule, Cylinder, Cube, Plane, Quad }
+	public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
+
+	public class Component : Object
+	{
+		internal GameObject owner;
+
+		public GameObject gameObject { get { return owner; } }
+		public Transform transform { get { return owner.transform; } }
+		public string tag { get { return owner.tag; } set { owner.tag = value; } }
+		public Rigidbody rigidbody { get { return GetComponent<Rigidbody>(); } }
+
+		internal static Component Create(Type type)
+		{
+			return (Component)Activator.CreateInstance(type, true);
+		}
+
+		public T GetComponent<T>() { return owner.GetComponent<T>(); }
+		public Component GetComponent(Type type) { return owner.GetComponent(type); }
+		public Component GetComponent(string type) { return owner.GetComponent(type); }
+		public T[] GetComponents<T>() { return owner.GetComponents<T>(); }
+		public T GetComponentInChildren<T>() { return owner.GetComponentInChildren<T>(); }
+		public T[] GetComponentsInChildren<T>() { return owner.GetComponentsInChildren<T>(false); }
+		public T[] GetComponentsInChildren<T>(bool includeInactive) { return owner.GetComponentsInChildren<T>(includeInactive); }
+		public bool CompareTag(string tag) { return owner.tag == tag; }
+
+		public void SendMessage(string methodName) { owner.SendMessage(methodName, null, SendMessageOptions.RequireReceiver); }
+		public void SendMessage(string methodName, object value) { owner.SendMessage(methodName, value, SendMessageOptions.RequireReceiver); }
+		public void SendMessage(string methodName, SendMessageOptions options) { owner.SendMessage(methodName, null, options); }
+		public void SendMessage(string methodName, object value, SendMessageOptions options) { owner.SendMessage(methodName, value, options); }
+		public void SendMessageUpwards(string methodName) { owner.SendMessageUpwards(methodName, null, SendMessageOptions.RequireReceiver); }
+		public void SendMessageUpwards(string methodName, object value) { owner.SendMessageUpwards(methodName, value, SendMessageOptions.RequireReceiver); }
+		public void SendMessageUpwards(string methodName, SendMessageOptions options) { owner.SendMessageUpwards(methodName, null, options); }
+		public void SendMessageUpwards(string methodName, object value, SendMessageOptions options) { owner.SendMessageUpwards(methodName, value, options); }
+		public void BroadcastMessage(string methodName) { owner.BroadcastMessage(methodName, null, SendMessageOptions.RequireReceiver); }
+		public void BroadcastMessage(string methodName, object value, SendMessageOptions options) { owner.BroadcastMessage(methodName, value, options); }
+	}
+
+	public class Behaviour : Component
+	{
+		internal bool enabledFlag = true;
+
+		public bool enabled
+		{
+			get { return enabledFlag; }
+			set
+			{
+				if (enabledFlag == value) return;
+				enabledFlag = value;
+				if (owner != null && owner.activeInHierarchy && !owner.isAsset && this is MonoBehaviour mb)
+				{
+					if (value) Engine.Enable(mb); else Engine.Disable(mb);
+				}
+			}
+		}
+		public bool isActiveAndEnabled { get { return enabledFlag && owner.activeInHierarchy; } }
+	}
+
+	public sealed class GameObject : Object
+	{
+		internal readonly List<Component> components = new List<Component>();
+		internal bool activeSelfFlag = true;
+		internal bool keepOnLoad;
+		internal bool isAsset;
+		Transform ownTransform;
+
+		public string tag { get; set; } = "Untagged";
+		public int layer { get; set; }
+		public Transform transform { get { return ownTransform; } }
+		public GameObject gameObject { get { return this; } }
+
+		public GameObject() : this("New Game Object") { }
+		public GameObject(string name) : this(name, false) { Engine.Register(this); }
+		public GameObject(string name, params Type[] components) : this(name)
+		{
+			foreach (Type t in components) AddComponent(t);
+		}
+		internal GameObject(string name, bool unregistered)
+		{
+			this.name = name;
+			ownTransform = new Transform();
+			Attach(ownTransform);
+		}
+
+		internal void Attach(Component c)
+		{
+			c.owner = this;
+			c.name = name;
+			components.Add(c);
+		}
+
+		public bool activeSelf { get { return activeSelfFlag; } }
+		public bool active { get { return activeInHierarchy; } set { SetActive(value); } }
+		public bool activeInHierarchy
+		{
+			get
+			{
+				for (Transform t = ownTransform; t != null; t = t.parentTransform)
+					if (!t.gameObject.activeSelfFlag || t.gameObject.destroyed) return false;
+				return true;
+			}
+		}
+
+		public void SetActive(bool value)
+		{
+			if (activeSelfFlag == value) return;
+			if (!value)
+			{
+				bool wasActive = activeInHierarchy;
+				if (wasActive && !isAsset) Engine.Deactivate(this);
+				activeSelfFlag = false;
+			}
+			else
+			{
+				activeSelfFlag = true;
+				if (activeInHierarchy && !isAsset) Engine.Activate(this);
+			}
+		}
+
+		public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
+		public Component AddComponent(Type type)
+		{
+			Component c = type == typeof(Transform) ? ownTransform : Component.Create(type);
+			if (c is Transform) return c;
+			Attach(c);
+			foreach (RequireComponent req in type.GetCustomAttributes(typeof(RequireComponent), true))
+				foreach (Type needed in new[] { req.m_Type0, req.m_Type1, req.m_Type2 })
+					if (needed != null && GetComponent(needed) == null) AddComponent(needed);
+			if (c is MonoBehaviour mb && activeInHierarchy && !isAsset) Engine.Awaken(mb);
+			return c;
+		}
+
+		public T GetComponent<T>()
+		{
+			foreach (Component c in components)
+				if (c is T found && !c.destroyed) return found;
+			return default(T);
+		}
+		public Component GetComponent(Type type)
+		{
+			foreach (Component c in components)
+				if (type.IsInstanceOfType(c) && !c.destroyed) return c;
+			return null;
+		}
+		public Component GetComponent(string type)
+		{
+			foreach (Component c in components)
+				if (c.GetType().Name == type && !c.destroyed) return c;
+			return null;
+		}
+		public T[] GetComponents<T>() { return components.Where(c => !c.destroyed).OfType<T>().ToArray(); }
+		public Component[] GetComponents(Type type) { return components.Where(c => !c.destroyed && type.IsInstanceOfType(c)).ToArray(); }
+		public T GetComponentInChildren<T>()
+		{
+			T[] all = GetComponentsInChildren<T>(false);
+			return all.Length > 0 ? all[0] : default(T);
+		}
+		public T[] GetComponentsInChildren<T>() { return GetComponentsInChildren<T>(false); }
+		public T[] GetComponentsInChildren<T>(bool includeInactive)
+		{
+			List<T> found = new List<T>();
+			Collect(this, includeInactive, found);
+			return found.ToArray();
+		}
+		static void Collect<T>(GameObject go, bool includeInactive, List<T> found)
+		{
+			if (!includeInactive && !go.activeInHierarchy) return;
+			found.AddRange(go.GetComponents<T>());
+			foreach (Transform child in go.transform.children.ToArray())
+				Collect(child.gameObject, includeInactive, found);
+		}
+
+		public bool CompareTag(string tag) { return this.tag == tag; }
+
+		public void SendMessage(string methodName) { SendMessage(methodName, null, SendMessageOptions.RequireReceiver); }
+		public void SendMessage(string methodName, object value) { SendMessage(methodName, value, SendMessageOptions.RequireReceiver); }
+		public void SendMessage(string methodName, SendMessageOptions options) { SendMessage(methodName, null, options); }
+		public void SendMessage(string methodName, object value, SendMessageOptions options)
+		{
+			bool received = Engine.Send(this, methodName, value);
+			if (!received && options == SendMessageOptions.RequireReceiver)
+				Debug.LogError("SendMessage " + methodName + " has no receiver!");
+		}
+		public void SendMessageUpwards(string methodName, object value, SendMessageOptions options)
+		{
+			bool received = false;
+			for (Transform t = ownTransform; t != null; t = t.parentTransform)
+				received |= Engine.Send(t.gameObject, methodName, value);
+			if (!received && options == SendMessageOptions.RequireReceiver)
+				Debug.LogError("SendMessage " + methodName + " has no receiver!");
+		}
+		public void BroadcastMessage(string methodName, object value, SendMessageOptions options)
+		{
+			bool received = false;
+			foreach (Transform t in ownTransform.SelfAndDescendants())
+				if (t.gameObject.activeInHierarchy) received |= Engine.Send(t.gameObject, methodName, value);
+			if (!received && options == SendMessageOptions.RequireReceiver)
+				Debug.LogError("BroadcastMessage " + methodName + " has no receiver!");
+		}
+
+		/// <summary>The active object with this name, or with this path ("a/b") from a root.</summary>
+		public static GameObject Find(string name)
+		{
+			if (name.Contains("/"))
+			{
+				string[] parts = name.Trim('/').Split(new[] { '/' }, 2);
+				foreach (GameObject root in Engine.SceneObjects())
+					if (root.transform.parentTransform == null && root.name == parts[0] && root.activeInHierarchy)
+					{
+						Transform t = root.transform.Find(parts[1]);
+						if (t != null && t.gameObject.activeInHierarchy) return t.gameObject;
+					}
+				return null;
+			}
+			foreach (GameObject go in Engine.SceneObjects())
+				if (go.name == name && go.activeInHierarchy) return go;
+			return null;
+		}
+		public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
+		public static GameObject FindGameObjectWithTag(string tag)
+		{
+			GameObject[] all = FindGameObjectsWithTag(tag);
+			return all.Length > 0 ? all[0] : null;
+		}
+		public static GameObject[] FindGameObjectsWithTag(string tag)
+		{
+			return Engine.SceneObjects().Where(go => go.tag == tag && go.activeInHierarchy).ToArray();
+		}
+
+		public static GameObject CreatePrimitive(PrimitiveType type)
+		{
+			GameObject go = new GameObject(type.ToString());
+			go.AddComponent<MeshFilter>();
+			go.AddComponent<MeshRenderer>().sharedMaterial = new Material(Shader.Find("Diffuse"));
+			if (type == PrimitiveType.Sphere) go.AddComponent<SphereCollider>();
+			else go.AddComponent<BoxCollider>();
+			return go;
+		}
+	}
+}
