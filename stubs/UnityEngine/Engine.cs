@@ -81,7 +81,7 @@ namespace UnityEngine
 			Application.loadedLevelIndex = index;
 			Application.loadedLevelName = scenes[index].name;
 			Loading(scenes[index].build);
-			foreach (MonoBehaviour mb in ActiveBehaviours()) Message(mb, "OnLevelWasLoaded", index);
+			foreach (MonoBehaviour mb in ActiveBehaviours(false)) Message(mb, "OnLevelWasLoaded", index);
 		}
 		internal static void RequestLoad(int index)
 		{
@@ -152,7 +152,7 @@ namespace UnityEngine
 		/// <summary>Sends OnApplicationQuit and keeps the prefs, as quitting the game does.</summary>
 		public static void Quit()
 		{
-			foreach (MonoBehaviour mb in ActiveBehaviours()) Message(mb, "OnApplicationQuit", null);
+			foreach (MonoBehaviour mb in ActiveBehaviours(false)) Message(mb, "OnApplicationQuit", null);
 			PlayerPrefs.Save();
 		}
 
@@ -166,14 +166,14 @@ namespace UnityEngine
 			}
 		}
 
-		internal static List<MonoBehaviour> ActiveBehaviours()
+		internal static List<MonoBehaviour> ActiveBehaviours(bool started = true)
 		{
 			List<MonoBehaviour> list = new List<MonoBehaviour>();
 			foreach (GameObject go in objects.ToArray())
 			{
 				if (go.destroyed || !go.activeInHierarchy) continue;
 				foreach (Component c in go.components.ToArray())
-					if (c is MonoBehaviour mb && mb.enabledFlag && mb.started && !mb.destroyed) list.Add(mb);
+					if (c is MonoBehaviour mb && mb.enabledFlag && (started ? mb.started : mb.awakened) && !mb.destroyed) list.Add(mb);
 			}
 			return list;
 		}
