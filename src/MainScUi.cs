@@ -1,8 +1,8 @@
 using UnityEngine;
+using PRIDALIN;
 
 /// <summary>
-/// The start screen's UI (issue 5). Declared with what other scripts read from it: the
-/// instance, the high score text and the sound flag.
+/// The start screen's UI: the best score, the sound flag and the play button.
 /// </summary>
 public class MainScUi : MonoBehaviour
 {
@@ -19,9 +19,29 @@ public class MainScUi : MonoBehaviour
 	public static bool Sound;
 
 	public TextMesh HighScoreText;
+	public Camera UiCam;
 
 	void Awake()
 	{
 		Instance = this;
+		// On until UIScript.Action_Sound saves it off.
+		Sound = PlayerPrefs.GetInt("Sound", 1) == 1;
+	}
+
+	void Start()
+	{
+		ExtraPower.Load_Data();
+		HighScoreText.text = ExtraPower.data.Score.ToString();
+	}
+
+	void Update()
+	{
+		this.ProcessInput(UiCam);
+	}
+
+	// The play button: the first room.
+	void Action_Play()
+	{
+		Application.LoadLevel(2);
 	}
 }

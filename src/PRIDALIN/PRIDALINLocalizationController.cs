@@ -1,9 +1,10 @@
 using System;
+using System.Globalization;
 
 namespace PRIDALIN
 {
 	/// <summary>
-	/// The selected language and its change event (the language issue fills it).
+	/// The selected language and its change event.
 	/// </summary>
 	public class PRIDALINLocalizationController
 	{
@@ -25,14 +26,33 @@ namespace PRIDALIN
 			Hindi
 		}
 
+		// The system language codes of the languages above, in their order.
+		static readonly string[] codes = { "en", "ar", "es", "fr", "ja", "ru", "zh", "ko", "nl", "de", "hi" };
+		static readonly PRIDALINLocalizationController instance = new PRIDALINLocalizationController();
+
+		/// <summary>
+		/// The system language when it is one of the above, else English.
+		/// </summary>
+		Language selected = (Language)Math.Max(0, Array.IndexOf(codes, CultureInfo.CurrentUICulture.TwoLetterISOLanguageName));
+
 		public static PRIDALINLocalizationController Instance
 		{
-			get { throw new NotImplementedException(); }
+			get { return instance; }
 		}
 
 		public static Language GetSelectedLanguage
 		{
-			get { throw new NotImplementedException(); }
+			get { return instance.selected; }
+		}
+
+		/// <summary>
+		/// Selects the language and raises languageChanged.
+		/// </summary>
+		public void SetSelectedLanguage(Language language)
+		{
+			selected = language;
+			if (languageChanged != null)
+				languageChanged();
 		}
 
 		/// <summary>

@@ -1,19 +1,19 @@
 // Stands in for the device's local notifications (the studio's Android notification plugin):
-// the reminder the home screen schedules. Until the home screen issue fills it, each member throws.
-using System;
+// keeps and prints the reminder the home screen schedules.
+using UnityEngine;
 
 namespace PRIDALIN
 {
 	public class PRIDALINAndroidNotification
 	{
-		public static PRIDALINAndroidNotification Instance
-		{
-			get { throw new NotImplementedException(); }
-		}
+		public static PRIDALINAndroidNotification Instance { get; } = new PRIDALINAndroidNotification();
+		public string title, message;
 
 		public void ScheduleLocalNotification(string title, string message)
 		{
-			throw new NotImplementedException();
+			this.title = title;
+			this.message = message;
+			Debug.Log("Local notification scheduled: " + title + " / " + message);
 		}
 	}
 }
