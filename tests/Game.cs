@@ -13,7 +13,13 @@ namespace Tests
 		public readonly string DataPath = Path.Combine(Path.GetTempPath(), "slingshot-tests-" + Guid.NewGuid().ToString("N"));
 		public Session Session { get; set; }
 
-		public Game() { Engine.Reset(); Application.persistentDataPath = DataPath; }
+		public Game()
+		{
+			Engine.Reset();
+			StartGame.Created = false;
+			PRIDALIN.InputX.enabled = true;
+			Application.persistentDataPath = DataPath;
+		}
 		public Game(string scene) : this() { Start(scene); }
 
 		public Game Start(string scene)
