@@ -1,4 +1,4 @@
-// The start: `dotnet run --project player -- [SCENE] [--editor]` starts the game at SCENE (a build
+// The start: `dotnet run --project player -- [SCENE] [--editor] [--screen=WxH]` starts the game at SCENE (a build
 // index or a scene name, 0 by default) and reads the player's commands, one a line, from standard input.
 using System;
 
@@ -13,6 +13,12 @@ namespace Player
 			foreach (string arg in args)
 			{
 				if (arg == "--editor") editor = true;
+				else if (arg.StartsWith("--screen="))
+				{
+					string[] size = arg.Substring(9).Split('x');
+					UnityEngine.Screen.width = int.Parse(size[0]);
+					UnityEngine.Screen.height = int.Parse(size[1]);
+				}
 				else scene = arg;
 			}
 			Session session = Session.Start(scene, editor);
