@@ -22,6 +22,9 @@ namespace Player
 			Engine.AddScene("NetworkTest", Scenes.NetworkTest);
 			Engine.AddScene("Widgets", Scenes.Widgets);
 			Engine.AddScene("Legacy", Scenes.Legacy);
+			Engine.AddScene("SocialTestOwnAccount", () => Scenes.SocialTest(PRIDALINMultiplayerSocialManager.Account.Eltetix));
+			Engine.AddScene("Leaderboard", Scenes.Leaderboard);
+			Resources.Register("PRIDALINData/Textures/Hud/Hud", Scenes.Hud());
 		}
 	}
 }

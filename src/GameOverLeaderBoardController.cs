@@ -326,6 +326,10 @@ public class GameOverLeaderBoardController : MonoBehaviour
     }
     public void LogOut()
     {
+        PRIDALINMultiplayerSocialManager.Instance.Logout();
+        lastUploadScore = -1;
+        logOutButton.SetActive(false);
+        loginGroup.SetActive(true);
     }
     void OnHideUnity(bool isUnityShown)
     {

@@ -45,4 +45,7 @@ public class IAPCreator : MonoBehaviour
         gb.scoreViewGrp = scoreViewGrp; 
         gb.enabled = true; 
     }
+    // The scene's sign-in and log-out buttons send these here, to the object the scene holds.
+    void Login() { gb.Login(); }
+    void LogOut() { gb.LogOut(); }
 }

@@ -1,21 +1,27 @@
 using System;
+using System.Collections;
+using System.Collections.Generic;
 using UnityEngine;
 
 namespace PRIDALIN
 {
 	/// <summary>
-	/// Posts a request to the web service and hands its response on (the social issue fills it).
+	/// Posts a request to the web service and hands its response on, waiting on the social
+	/// manager's object.
 	/// </summary>
 	public class PRIDALINHttpClient
 	{
+		readonly string url;
+		WWW www;
+
 		public PRIDALINHttpClient(string url)
 		{
-			throw new NotImplementedException();
+			this.url = url;
 		}
 
 		public void SendData(byte[] data)
 		{
-			throw new NotImplementedException();
+			www = new WWW(url, data, new Dictionary<string, string> { { "Content-Type", "text/xml; charset=utf-8" } });
 		}
 
 		/// <summary>
@@ -23,7 +29,13 @@ namespace PRIDALIN
 		/// </summary>
 		public void GetResponse(Action<WWW, bool> onResponse)
 		{
-			throw new NotImplementedException();
+			PRIDALINMultiplayerSocialManager.Instance.StartCoroutine(WaitResponse(onResponse));
+		}
+
+		IEnumerator WaitResponse(Action<WWW, bool> onResponse)
+		{
+			yield return www;
+			onResponse(www, string.IsNullOrEmpty(www.error));
 		}
 	}
 }

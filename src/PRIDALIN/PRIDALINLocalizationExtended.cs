@@ -14,7 +14,7 @@ namespace PRIDALIN
 		/// </summary>
 		public static string TranslateIfAvailable(this string text)
 		{
-			throw new NotImplementedException();
+			return text;
 		}
 	}
 }

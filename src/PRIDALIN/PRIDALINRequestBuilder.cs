@@ -1,9 +1,14 @@
-using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Text;
+using System.Xml;
+using System.Xml.Linq;
 
 namespace PRIDALIN
 {
 	/// <summary>
-	/// Builds a request to one of the web service's methods (the social issue fills it).
+	/// Builds a request to one of the web service's methods: a SOAP envelope whose body holds
+	/// the method's element with one child element per value.
 	/// </summary>
 	public class PRIDALINRequestBuilder
 	{
@@ -12,27 +17,40 @@ namespace PRIDALIN
 			XML
 		}
 
+		static readonly XNamespace soap = "http://schemas.xmlsoap.org/soap/envelope/";
+		readonly XElement method;
+
 		public PRIDALINRequestBuilder(Format format, string methodName)
 		{
-			throw new NotImplementedException();
+			method = new XElement(methodName);
 		}
 
 		public void AddData(string key, string value)
 		{
-			throw new NotImplementedException();
+			method.Add(new XElement(key, value));
 		}
 
 		public byte[] EncodeToBytes()
 		{
-			throw new NotImplementedException();
+			XElement envelope = new XElement(soap + "Envelope", new XAttribute(XNamespace.Xmlns + "soap", soap), new XElement(soap + "Body", method));
+			return Encoding.UTF8.GetBytes(envelope.ToString(SaveOptions.DisableFormatting));
 		}
 
 		/// <summary>
-		/// The text of the element resultName in the service's XML response.
+		/// The text of the element resultName in the service's XML response; null when the
+		/// response has none.
 		/// </summary>
 		public static string GetXMLResult(string response, string resultName)
 		{
-			throw new NotImplementedException();
+			try
+			{
+				XElement result = XDocument.Parse(response).Descendants().FirstOrDefault(e => e.Name.LocalName == resultName);
+				return result == null ? null : result.Value;
+			}
+			catch (XmlException)
+			{
+				return null;
+			}
 		}
 	}
 }

@@ -1,20 +1,52 @@
-// Stand-in for the engine's WWW: HTTP to the configured URL comes with the social issue.
+// Stand-in for the engine's WWW: real HTTP to the URL (System.Net.Http), sent at once and
+// answered in the background. A coroutine that yields it resumes with the answer in; that frame
+// waits for it, so simulated time stays repeatable.
 using System;
 using System.Collections.Generic;
+using System.Net.Http;
+using System.Threading.Tasks;
 
 namespace UnityEngine
 {
 	public class WWW : IDisposable, IWait
 	{
-		public WWW(string url) { throw new NotImplementedException("web requests come with the social issue"); }
-		public WWW(string url, byte[] postData, Dictionary<string, string> headers) { throw new NotImplementedException("web requests come with the social issue"); }
+		static readonly HttpClient client = new HttpClient();
+		readonly Task sending;
+
+		public WWW(string url) : this(url, null, null) { }
+		public WWW(string url, byte[] postData, Dictionary<string, string> headers)
+		{
+			this.url = url;
+			HttpRequestMessage request = new HttpRequestMessage(postData == null ? HttpMethod.Get : HttpMethod.Post, url);
+			if (postData != null) request.Content = new ByteArrayContent(postData);
+			if (headers != null)
+				foreach (KeyValuePair<string, string> header in headers)
+					if (!request.Headers.TryAddWithoutValidation(header.Key, header.Value)) request.Content?.Headers.TryAddWithoutValidation(header.Key, header.Value);
+			sending = Send(request);
+		}
+
+		async Task Send(HttpRequestMessage request)
+		{
+			try
+			{
+				using HttpResponseMessage response = await client.SendAsync(request);
+				bytes = await response.Content.ReadAsByteArrayAsync();
+				if (!response.IsSuccessStatusCode) error = (int)response.StatusCode + " " + response.ReasonPhrase;
+			}
+			catch (Exception e)
+			{
+				bytes = new byte[0];
+				error = e.Message;
+			}
+		}
+
 		public string url { get; private set; }
-		public bool isDone { get; private set; }
+		public bool isDone { get { return sending.IsCompleted; } }
 		public string error { get; private set; }
-		public string text { get; private set; }
+		public string text { get { return isDone ? System.Text.Encoding.UTF8.GetString(bytes) : ""; } }
 		public byte[] bytes { get; private set; }
-		public Texture2D texture { get { throw new NotImplementedException("web requests come with the social issue"); } }
-		bool IWait.keepWaiting { get { return !isDone; } }
+		public Texture2D texture { get { throw new NotImplementedException("no caller reads a texture from the web"); } }
+		bool IWait.keepWaiting { get { sending.Wait(); return false; } }
 		public void Dispose() { }
 	}
 }
