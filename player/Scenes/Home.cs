@@ -66,6 +66,8 @@ namespace Player
 			GameObject play = Art("Play", new Vector3(0f, -3f, 0f));
 			play.transform.localScale = new Vector3(3f, 1f, 1f);
 			play.AddComponent<BoxCollider>();
+
+			LeaderboardGroups(new Vector3(-7f, 0f, 0f));
 		}
 
 		static GameObject Art(string name, Vector3 position)

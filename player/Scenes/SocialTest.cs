@@ -18,13 +18,19 @@ namespace Player
 			test.textureToUploadReadable = new Texture2D(64, 64);
 		}
 
-		/// <summary>IAPCreator with the sign-in group, five score rows, the user's name and the log-out button.</summary>
 		public static void Leaderboard()
 		{
 			GameObject cam = new GameObject("Main Camera") { tag = "MainCamera" };
 			cam.AddComponent<Camera>().orthographic = true;
 			cam.transform.position = new Vector3(0f, 0f, -10f);
+			LeaderboardGroups(Vector3.zero);
+		}
+
+		/// <summary>IAPCreator with the sign-in group, five score rows, the user's name and the log-out button.</summary>
+		public static void LeaderboardGroups(Vector3 position)
+		{
 			IAPCreator creator = new GameObject("Leaderboard").AddComponent<IAPCreator>();
+			creator.transform.position = position;
 			creator.loginGroup = Child(creator.gameObject, "LoginGroup", 0f);
 			Button(Child(creator.loginGroup, "SignIn", 2f), creator, "Login");
 			creator.scoreGroup = Child(creator.gameObject, "ScoreGroup", 0f);
