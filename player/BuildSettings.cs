@@ -24,6 +24,7 @@ namespace Player
 			Engine.AddScene("Legacy", Scenes.Legacy);
 			Engine.AddScene("SocialTestOwnAccount", () => Scenes.SocialTest(PRIDALINMultiplayerSocialManager.Account.Eltetix));
 			Engine.AddScene("Leaderboard", Scenes.Leaderboard);
+			Engine.AddScene("NetworkInvite", () => Scenes.NetworkTest("player2"));
 			Resources.Register("PRIDALINData/Textures/Hud/Hud", Scenes.Hud());
 		}
 	}

@@ -56,9 +56,9 @@ public class PRIDALINMultiplayerSocialManager : MonoBehaviour
 	}
 
 	/// <summary>
-	/// The game's web service; a setting, pointing at this machine unless set.
+	/// The game's web service; a setting (WEB_SERVICE_URL), pointing at this machine unless set.
 	/// </summary>
-	public static string WebServiceURL = "http://127.0.0.1:8735/";
+	public static string WebServiceURL = Environment.GetEnvironmentVariable("WEB_SERVICE_URL") ?? "http://127.0.0.1:8735/";
 
 	/// <summary>
 	/// Set by the game; GameOverLeaderBoardController sets it to false.

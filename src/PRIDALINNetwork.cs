@@ -336,6 +336,7 @@ public class PRIDALINNetwork : MonoBehaviour
     public void CancelReceivedRequest()
     {
         nowImPlayingDontDisturbMe = false;
+        MasterServer.ClearHostList(); // the last list still holds the request, which polling would accept again
         Disconnect();
     }
     /// <summary>
@@ -578,6 +579,7 @@ public class PRIDALINNetwork : MonoBehaviour
     {
         Disconnect();
         yield return new WaitForSeconds(0.1f); // wait for network to cleanup
+        abortMatchMaker = false;
 
         // One is subtracted for the local player, which makes these the required numbers of remote
         // connections. For example, minimum 3 and maximum 4 become 2 and 3.
@@ -674,7 +676,7 @@ public class PRIDALINNetwork : MonoBehaviour
                     yield return new WaitForSeconds(UnityEngine.Random.Range(1f, 2f));
             }
 
-            if (!abortRequest)
+            if (!abortMatchMaker)
             {
                 if (!success && Network.connections.Length >= requestedMinimumPlayers)
                 {
@@ -930,7 +932,7 @@ public class PRIDALINNetwork : MonoBehaviour
 
     /// <summary>
     /// The steps are spread across frames in this order: unregister, disconnect, clear players,
-    /// reset abortMatchMaker, then clear nowImPlayingDontDisturbMe. A flag set by the caller right
+    /// then clear nowImPlayingDontDisturbMe. A flag set by the caller right
     /// after Disconnect() is therefore overwritten a few frames later.
     /// </summary>
     IEnumerator _Disconnect()
@@ -944,7 +946,6 @@ public class PRIDALINNetwork : MonoBehaviour
         listOfPlayers.Clear();
 
         yield return new WaitForEndOfFrame();
-        abortMatchMaker = false;
 
         yield return new WaitForEndOfFrame();
         nowImPlayingDontDisturbMe = false;
