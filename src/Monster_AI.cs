@@ -217,7 +217,7 @@ public class Monster_AI : MonoBehaviour
 				// arrived cannot be killed by contact.
 				if(time<=0.95f)
 				{
-					if(HitName.Contains("Ball")||HitName.Contains("Bomb") || HitName.Contains("bat")|| HitName.Contains("Rocket"))
+					if(HitName.Contains("Ball")||HitName.Contains("Bomb") || HitName.Contains("Bat")|| HitName.Contains("Rocket"))
 					{
 						GetComponent<AudioSource>().PlayOneShot(HeadShotSound);
 						UIScript.Instance.Play50(DeadParticle.transform.position,100);
@@ -279,7 +279,7 @@ public class Monster_AI : MonoBehaviour
 					{
 						hitobject.gameObject.GetComponent<Rigidbody>().AddForce(new Vector3(-1,0,0)*1000);
 					}
-					else if(Hitname.Contains("Ball") || Hitname.Contains("Bomb") || Hitname.Contains("bat")||Hitname.Contains("Rocket"))
+					else if(Hitname.Contains("Ball") || Hitname.Contains("Bomb") || Hitname.Contains("Bat")||Hitname.Contains("Rocket"))
 					{
 						if(Hitname.Contains("Ball"))
 						{

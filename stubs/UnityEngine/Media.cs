@@ -141,6 +141,8 @@ namespace UnityEngine
 	{
 		public float length = 1f;
 		public bool loop;
+		/// <summary>Stand-in's own: the root's motion per second, in the object's space, moved while applyRootMotion is on.</summary>
+		public Vector3 rootMotion;
 		public readonly List<AnimationEvent> events = new List<AnimationEvent>();
 	}
 
@@ -206,6 +208,7 @@ namespace UnityEngine
 			if (clip == null) return;
 			float from = stateTime, to = stateTime + Time.deltaTime * speed;
 			stateTime = to;
+			if (applyRootMotion) transform.position += transform.rotation * clip.rootMotion * (to - from);
 			foreach (AnimationEvent e in clip.events)
 			{
 				float len = Mathf.Max(clip.length, 1e-4f);

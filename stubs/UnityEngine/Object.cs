@@ -17,7 +17,12 @@ namespace UnityEngine
 		internal bool destroyed;
 		string objectName = "";
 
-		public string name { get { return objectName; } set { objectName = value ?? ""; } }
+		/// <summary>A component's name is its object's.</summary>
+		public string name
+		{
+			get { return this is Component c && c.owner != null ? c.owner.name : objectName; }
+			set { if (this is Component c && c.owner != null) c.owner.name = value; else objectName = value ?? ""; }
+		}
 		public HideFlags hideFlags { get; set; }
 
 		public int GetInstanceID() { return instanceId; }

@@ -1,7 +1,10 @@
 // Stand-in for the engine's physics: rigidbodies, box and sphere colliders (scaled by their
-// transform) and Physics.Raycast against the enabled colliders, nearest hit first.
+// transform) and Physics.Raycast against the enabled colliders, nearest hit first. Each fixed step
+// moves the dynamic bodies in short sub-steps (so fast shots cannot pass through thin things),
+// pushes them out of what they hit and sends the enter messages.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace UnityEngine
 {
@@ -9,7 +12,9 @@ namespace UnityEngine
 
 	public class Rigidbody : Component
 	{
+		static Rigidbody() { Engine.FixedStep += Physics.Simulate; }
 		bool kinematic;
+		internal Vector3 pending;
 		public Vector3 velocity { get; set; }
 		public Vector3 angularVelocity { get; set; }
 		public float mass { get; set; } = 1f;
@@ -22,13 +27,19 @@ namespace UnityEngine
 			set
 			{
 				kinematic = value;
-				if (value) { velocity = Vector3.zero; angularVelocity = Vector3.zero; }
+				if (value) { velocity = Vector3.zero; angularVelocity = Vector3.zero; pending = Vector3.zero; }
 			}
 		}
 		public Vector3 position { get { return transform.position; } set { transform.position = value; } }
 		public Quaternion rotation { get { return transform.rotation; } set { transform.rotation = value; } }
 		public void AddForce(Vector3 force) { AddForce(force, ForceMode.Force); }
-		public void AddForce(Vector3 force, ForceMode mode) { throw new NotImplementedException("physics stepping comes with the rooms"); }
+		/// <summary>The change of velocity lands at the next fixed step; a kinematic body takes none.</summary>
+		public void AddForce(Vector3 force, ForceMode mode)
+		{
+			if (kinematic) return;
+			float dt = Time.fixedDeltaTime;
+			pending += mode == ForceMode.Force ? force * (dt / mass) : mode == ForceMode.Acceleration ? force * dt : mode == ForceMode.Impulse ? force / mass : force;
+		}
 	}
 
 	public class Collider : Component
@@ -56,6 +67,8 @@ namespace UnityEngine
 			return true;
 		}
 		internal virtual bool Intersect(Ray ray, out float distance, out Vector3 normal) { distance = 0f; normal = Vector3.zero; return false; }
+		/// <summary>World centre, rotation, half size; radius below 0 for a box.</summary>
+		internal virtual void Shape(out Vector3 c, out Quaternion r, out Vector3 half, out float radius) { c = transform.position; r = transform.rotation; half = Vector3.zero; radius = 0f; }
 	}
 
 	public class BoxCollider : Collider
@@ -95,6 +108,14 @@ namespace UnityEngine
 			normal = transform.rotation * n;
 			return true;
 		}
+		internal override void Shape(out Vector3 c, out Quaternion r, out Vector3 half, out float radius)
+		{
+			Vector3 s = transform.lossyScale;
+			c = transform.TransformPoint(center);
+			r = transform.rotation;
+			half = Vector3.Scale(size, new Vector3(Mathf.Abs(s.x), Mathf.Abs(s.y), Mathf.Abs(s.z))) * 0.5f;
+			radius = -1f;
+		}
 	}
 
 	public class SphereCollider : Collider
@@ -124,6 +145,13 @@ namespace UnityEngine
 			distance = Mathf.Max(0f, -b - Mathf.Sqrt(disc));
 			normal = (ray.GetPoint(distance) - c).normalized;
 			return true;
+		}
+		internal override void Shape(out Vector3 c, out Quaternion r, out Vector3 half, out float radius)
+		{
+			c = transform.TransformPoint(center);
+			r = transform.rotation;
+			half = Vector3.zero;
+			radius = WorldRadius;
 		}
 	}
 
@@ -163,6 +191,171 @@ namespace UnityEngine
 				if (go.activeInHierarchy)
 					foreach (Collider c in go.GetComponents<Collider>())
 						if (c.enabled) yield return c;
+		}
+
+		const float Skin = 0.01f, MaxStep = 0.1f;
+		static HashSet<(int, int)> touching = new HashSet<(int, int)>();
+
+		class Shaped
+		{
+			public Collider col;
+			public Rigidbody body;
+			public Vector3 c, half;
+			public Quaternion r;
+			public float radius, bound;
+			public void Update()
+			{
+				col.Shape(out c, out r, out half, out radius);
+				bound = radius >= 0f ? radius : half.magnitude;
+			}
+		}
+
+		/// <summary>One fixed step: velocities (forces, gravity, drag), sub-stepped moves with push-out,
+		/// then OnTriggerEnter/OnCollisionEnter for the pairs that began to touch.</summary>
+		internal static void Simulate()
+		{
+			List<Shaped> all = new List<Shaped>();
+			foreach (Collider c in Colliders())
+			{
+				Shaped sh = new Shaped { col = c, body = c.attachedRigidbody };
+				sh.Update();
+				all.Add(sh);
+			}
+			float dt = Time.fixedDeltaTime;
+			var hits = new List<(Shaped a, Shaped b, Vector3 n, bool trigger)>();
+			var now = new HashSet<(int, int)>();
+			Rigidbody[] bodies = Engine.SceneObjects().Where(g => g.activeInHierarchy).SelectMany(g => g.GetComponents<Rigidbody>()).ToArray();
+			foreach (Rigidbody rb in bodies)
+			{
+				List<Shaped> own = all.Where(sh => sh.body == rb).ToList();
+				if (rb.isKinematic) { Contacts(rb, own, all, now, hits); continue; }
+				Vector3 v = rb.velocity + rb.pending + (rb.useGravity ? gravity * dt : Vector3.zero);
+				rb.pending = Vector3.zero;
+				rb.velocity = v * Mathf.Max(0f, 1f - rb.drag * dt);
+				int steps = Mathf.Clamp(Mathf.CeilToInt(rb.velocity.magnitude * dt / MaxStep), 1, 1000);
+				for (int i = 0; i < steps; i++)
+				{
+					rb.transform.position += rb.velocity * (dt / steps);
+					foreach (Shaped sh in own) sh.Update();
+					Contacts(rb, own, all, now, hits);
+				}
+			}
+			HashSet<(int, int)> before = touching;
+			touching = now;
+			foreach (var (a, b, n, trigger) in hits)
+			{
+				if (before.Contains(Key(a.col, b.col))) continue;
+				if (trigger)
+				{
+					Engine.SendToActive(a.col.gameObject, "OnTriggerEnter", b.col);
+					Engine.SendToActive(b.col.gameObject, "OnTriggerEnter", a.col);
+					continue;
+				}
+				Vector3 rel = Velocity(a.body) - Velocity(b.body);
+				Engine.SendToActive(a.col.gameObject, "OnCollisionEnter", new Collision { collider = b.col, relativeVelocity = rel, contacts = new[] { new ContactPoint { point = a.c - n * a.bound, normal = n } } });
+				Engine.SendToActive(b.col.gameObject, "OnCollisionEnter", new Collision { collider = a.col, relativeVelocity = -rel, contacts = new[] { new ContactPoint { point = a.c - n * a.bound, normal = -n } } });
+			}
+		}
+
+		static Vector3 Velocity(Rigidbody rb) { return rb == null ? Vector3.zero : rb.velocity; }
+		static (int, int) Key(Collider a, Collider b)
+		{
+			int x = a.GetInstanceID(), y = b.GetInstanceID();
+			return x < y ? (x, y) : (y, x);
+		}
+
+		/// <summary>The body's colliders against the rest. A collision needs a dynamic body (this one);
+		/// a trigger needs a body of either kind.</summary>
+		static void Contacts(Rigidbody rb, List<Shaped> own, List<Shaped> all, HashSet<(int, int)> now, List<(Shaped, Shaped, Vector3, bool)> hits)
+		{
+			bool dynamic = !rb.isKinematic;
+			foreach (Shaped a in own)
+				foreach (Shaped b in all)
+				{
+					if (b.body == rb) continue;
+					bool trigger = a.col.isTrigger || b.col.isTrigger;
+					bool otherDynamic = b.body != null && !b.body.isKinematic;
+					if (!dynamic && (!trigger || otherDynamic)) continue;
+					if ((a.c - b.c).magnitude > a.bound + b.bound + Skin || !Touch(a, b, out Vector3 n, out float depth)) continue;
+					if (now.Add(Key(a.col, b.col))) hits.Add((a, b, n, trigger));
+					if (trigger || depth <= 0f) continue;
+					Vector3 va = rb.velocity;
+					if (otherDynamic)
+					{
+						float ia = 1f / rb.mass, ib = 1f / b.body.mass, share = ia / (ia + ib);
+						rb.transform.position += n * (depth * share);
+						b.body.transform.position -= n * (depth * (1f - share));
+						b.Update();
+						float closing = Vector3.Dot(va - b.body.velocity, n);
+						if (closing < 0f)
+						{
+							float j = -closing / (ia + ib);
+							rb.velocity = va + n * (j * ia);
+							b.body.velocity -= n * (j * ib);
+						}
+					}
+					else
+					{
+						rb.transform.position += n * depth;
+						float closing = Vector3.Dot(va, n);
+						if (closing < 0f) rb.velocity = va - n * closing;
+					}
+					foreach (Shaped sh in own) sh.Update();
+				}
+		}
+
+		/// <summary>Whether a touches b (within the skin), the normal that pushes a out and the depth.
+		/// Two boxes are taken as their world-aligned bounds.</summary>
+		static bool Touch(Shaped a, Shaped b, out Vector3 n, out float depth)
+		{
+			if (a.radius >= 0f && b.radius >= 0f)
+			{
+				Vector3 d = a.c - b.c;
+				float dist = d.magnitude;
+				n = dist > 1e-6f ? d / dist : Vector3.up;
+				depth = a.radius + b.radius - dist;
+			}
+			else if (a.radius >= 0f) SphereBox(a.c, a.radius, b, out n, out depth);
+			else if (b.radius >= 0f) { SphereBox(b.c, b.radius, a, out n, out depth); n = -n; }
+			else
+			{
+				Vector3 ea = Extent(a), eb = Extent(b), d = a.c - b.c;
+				depth = float.PositiveInfinity;
+				n = Vector3.up;
+				for (int i = 0; i < 3; i++)
+				{
+					float o = ea[i] + eb[i] - Mathf.Abs(d[i]);
+					if (o < depth) { depth = o; n = Vector3.zero; n[i] = d[i] >= 0f ? 1f : -1f; }
+				}
+			}
+			return depth > -Skin;
+		}
+		static Vector3 Extent(Shaped s)
+		{
+			Vector3 e = Vector3.zero;
+			for (int j = 0; j < 3; j++)
+			{
+				Vector3 axis = Vector3.zero;
+				axis[j] = s.half[j];
+				axis = s.r * axis;
+				e += new Vector3(Mathf.Abs(axis.x), Mathf.Abs(axis.y), Mathf.Abs(axis.z));
+			}
+			return e;
+		}
+		static void SphereBox(Vector3 c, float r, Shaped box, out Vector3 n, out float depth)
+		{
+			Vector3 local = Quaternion.Inverse(box.r) * (c - box.c), q = local;
+			for (int i = 0; i < 3; i++) q[i] = Mathf.Clamp(local[i], -box.half[i], box.half[i]);
+			Vector3 d = local - q;
+			float dist = d.magnitude;
+			if (dist > 1e-6f) { n = box.r * (d / dist); depth = r - dist; return; }
+			int axis = 0;
+			for (int i = 1; i < 3; i++)
+				if (box.half[i] - Mathf.Abs(local[i]) < box.half[axis] - Mathf.Abs(local[axis])) axis = i;
+			Vector3 ln = Vector3.zero;
+			ln[axis] = local[axis] >= 0f ? 1f : -1f;
+			n = box.r * ln;
+			depth = r + box.half[axis] - Mathf.Abs(local[axis]);
 		}
 
 		public static bool Raycast(Ray ray, out RaycastHit hitInfo) { return Raycast(ray, out hitInfo, Mathf.Infinity, -1); }
