@@ -36,14 +36,14 @@ namespace Tests
 			return string.Format(CultureInfo.InvariantCulture, "down {0} {1}", s.x, s.y);
 		}
 
-		/// <summary>Where a walking zombie will be when a ball sent now reaches it, up above its pivot.</summary>
-		static Vector3 Lead(GameObject zombie, float up)
+		/// <summary>Where a walking zombie will be when a shot sent now (a ball flies at about 20) reaches it, up above its pivot.</summary>
+		static Vector3 Lead(GameObject zombie, float up, float speed = 20f)
 		{
 			Monster_AI ai = zombie.GetComponent<Monster_AI>();
 			Vector3 p = zombie.transform.position + Vector3.up * up, m = DrawLine.Instance.MiddlePosition[0].position;
 			for (int i = 0; i < 3; i++)
 			{
-				float t = ai.time + ai._speed * (Vector3.Distance(m, p) / (40f * 0.5f) + 0.05f);
+				float t = ai.time + ai._speed * (Vector3.Distance(m, p) / speed + 0.05f);
 				p = new Vector3(ai.CurveX.Evaluate(t), p.y, ai.CurveZ.Evaluate(t));
 			}
 			return p;
@@ -148,7 +148,7 @@ namespace Tests
 		}
 
 		[Fact]
-		public void G8_power_buttons_spend_their_counts_and_fire_one_off_shots()
+		public void G8_power_buttons_spend_their_counts_and_fire_one_off_shots_that_kill()
 		{
 			using Game game = Room("2");
 			game.Run("wait 4");
@@ -156,11 +156,12 @@ namespace Tests
 			{
 				string counts = game.Run("click Use" + power, "texts");
 				Assert.Contains(power + "Counter: " + (power == "Bat" ? 2 : 1), counts);
-				game.Run(Down(new Vector3(0f, 0f, 12f)), "up", "wait 0.1");
+				game.Run(Down(power == "Bat" ? Lead(Zombie(0), 0.5f, 70f) : new Vector3(0f, 0f, 12f)), "up", "wait 0.1");
 				Assert.Contains(power + "(Clone) active", game.Run("find " + power + "(Clone)"));
 				Assert.Contains("no object " + power + "(Clone)", game.Run("wait 2", "find " + power + "(Clone)"));
 			}
 			Assert.Equal((1, 2, 1), (ExtraPower.data.Bomb, ExtraPower.data.Bat, ExtraPower.data.Rocket));
+			Assert.True(Zombie(0).GetComponent<Monster_AI>().Dead);
 			Assert.Empty(CreateBall.Instance.InuseList);
 		}
 
@@ -213,6 +214,22 @@ namespace Tests
 			Assert.Equal((false, 200L), (ai.Dead, UIScript.sc));
 			game.Run("wait 2.5");
 			Assert.False(shield);
+		}
+
+		[Fact]
+		public void A_box_vanishes_at_its_third_hit_and_the_crack_moves_there()
+		{
+			using Game game = Room("2");
+			game.Run("wait 3.5");
+			GameObject box = Named("Box");
+			for (int hit = 1; hit <= 3; hit++)
+			{
+				Assert.True(box.activeSelf);
+				Shoot(game, box.transform.position, 1.5f);
+				Assert.Equal(hit, box.GetComponent<ObjectDeactive>().hitme);
+			}
+			Assert.False(box.activeSelf);
+			Assert.Equal(box.transform.position, Named("WoodCrack").transform.position);
 		}
 
 		[Fact]
