@@ -122,8 +122,8 @@ namespace Tests
 		{
 			using Game game = Room("4");
 			game.Run("wait 3.5");
-			Assert.NotEqual(0f, Named("Door1/Leaf").transform.localEulerAngles.y);
-			Assert.Equal(0f, Named("Door2/Leaf").transform.localEulerAngles.y);
+			Assert.Contains("turned (0.0, 90.0, 0.0)", game.Run("find Door1/Leaf"));
+			Assert.Contains("turned (0.0, 0.0, 0.0)", game.Run("find Door2/Leaf"));
 			GameObject stair = Zombie(2);
 			game.Run("wait 3");
 			Assert.True(stair.transform.position.y > 5f && stair.transform.position.z > 27f);
