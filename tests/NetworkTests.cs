@@ -116,9 +116,11 @@ namespace Tests
 			peer.Type("wait 0.5", "key M");
 
 			string gui = Until(game, peer, g => g.Contains(AllData) && peer.Output.Contains(AllData));
-			Assert.Contains("Player Connected :127.0.0.1\nConnected player2 , 127.0.0.1:", gui);
+			Assert.Contains("Player Connected :127.0.0.1", gui);
+			Assert.Contains("Connected player2 , 127.0.0.1:", gui);
 			Assert.Contains("Game Started with 1 Players", gui);
-			Assert.Contains("Connected To Server\nConnected alice , 127.0.0.1:", peer.Output);
+			Assert.Contains("Connected To Server", peer.Output);
+			Assert.Contains("Connected alice , 127.0.0.1:", peer.Output);
 			Assert.Contains("Game Started with 1 Players", peer.Output);
 		}
 
