@@ -1,4 +1,4 @@
-// The start: `dotnet run --project player -- [SCENE] [--editor] [--screen=WxH]` starts the game at SCENE (a build
+// The start: `dotnet run --project player -- [SCENE] [--editor[=PLATFORM]] [--screen=WxH]` starts the game at SCENE (a build
 // index or a scene name, 0 by default) and reads the player's commands, one a line, from standard input.
 using System;
 
@@ -12,7 +12,12 @@ namespace Player
 			bool editor = false;
 			foreach (string arg in args)
 			{
-				if (arg == "--editor") editor = true;
+				if (arg.StartsWith("--editor"))
+				{
+					editor = true;
+					// --editor=OSXEditor: the editor on that platform.
+					if (arg.Length > 9) UnityEngine.Application.platform = Enum.Parse<UnityEngine.RuntimePlatform>(arg.Substring(9));
+				}
 				else if (arg.StartsWith("--screen="))
 				{
 					string[] size = arg.Substring(9).Split('x');

@@ -683,7 +683,7 @@ public class AI1Level : MonoBehaviour
 			collider.enabled = false;
 		}
 		base.transform.GetComponent<SphereCollider>().enabled = false;
-		DrawLine.Instance.EnmeyCount();
+		DrawLine.Instance.StartCoroutine("EnmeyCount");
 		this.CurrentAnimationClip = "death1";
 		this.Anim.CrossFade(this.CurrentAnimationClip, 0.5f);
 		if (UIScript.Current_Level == 3 && this.MyNo == AINO.Five)

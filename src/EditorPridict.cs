@@ -18,6 +18,21 @@ public class EditorPridict : MonoBehaviour {
 	private float Gravity;
 	public float height;
 	
+	// Inspector buttons, read as the studio's other editor tools read theirs.
+	void OnDrawGizmos()
+	{
+		if(Calculate)
+		{
+			velocityX = CalculateVelocity(ENDPOINT.position);
+			Calculate = false;
+		}
+		if(setTime)
+		{
+			setTimeForHeight();
+			setTime = false;
+		}
+	}
+	
 	
 	
 	void setTimeForHeight()

@@ -18,7 +18,7 @@ namespace Player
 		public static void Room3() { RoomScene.Build(4); }
 	}
 
-	static class RoomScene
+	static partial class RoomScene
 	{
 		static readonly List<GameObject> made = new List<GameObject>();
 		static readonly Type R = typeof(MeshRenderer), P = typeof(ParticleSystem), A = typeof(AudioSource), T = typeof(TextMesh), B = typeof(BoxCollider);
