@@ -1167,6 +1167,8 @@ public class DrawLine : MonoBehaviour
         {
             SlingNo = 0;
         }
+        ExtraPower.data.CurrentSling = SlingNo;
+        ExtraPower.save_Data();
      
         for (int a = 0; a < 5; a++)
         {

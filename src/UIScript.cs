@@ -247,6 +247,7 @@ public GameObject FbButton2;
 		DrawLine.Instance.ResetLevel();
 
 		PauseCome(false);
+		p = DrawLine.Pause = false;
 	}
 
 	private void Action_Main()
@@ -797,12 +798,24 @@ public GameObject FbButton2;
 	private void Action_Coin(int selection)
 	{
 		GetComponent<AudioSource>().PlayOneShot(OtherButton);
-		
+		Billing.Purchase(Productid[selection], Purchased);
 	}
 
 	private void Action_Restore_Purchase()
 	{
 		GetComponent<AudioSource>().PlayOneShot(OtherButton);
+		Billing.Restore(Purchased);
+	}
+
+	// The store's answer: a paid coin pack adds the coins its id names.
+	void Purchased(string id, bool paid)
+	{
+		if (!paid || !id.EndsWith("Coins"))
+			return;
+		ExtraPower.data.Coins += int.Parse(id.Substring(id.LastIndexOf('.') + 1).Replace("Coins", ""));
+		ExtraPower.save_Data();
+		Billing.Consume(id);
+		AllGameCoins.text = ExtraPower.data.Coins.ToString();
 	}
 
 	public void Action_GetCoins()

@@ -16,7 +16,7 @@ namespace Tests
 		public Game()
 		{
 			Engine.Reset();
-			StartGame.Created = false;
+			StartGame.Created = IAPCreator.created = false;
 			PRIDALIN.InputX.enabled = true;
 			Application.persistentDataPath = DataPath;
 		}

@@ -11,7 +11,7 @@ namespace Tests
 	{
 		/// <summary>A room as the player starts it, at the stage after stagesDone, with the game's
 		/// lasting statics as a fresh start leaves them.</summary>
-		static Game Room(string scene, int stagesDone = 0)
+		internal static Game Room(string scene, int stagesDone = 0)
 		{
 			DrawLine.Level1Counter = DrawLine.Level2Counter = DrawLine.Level3Counter = stagesDone;
 			DrawLine.lcounter = stagesDone % 4;
@@ -28,7 +28,7 @@ namespace Tests
 
 		/// <summary>The press in the sling area that sends a shot through p: the pulled ball, the
 		/// middle point and p in one line.</summary>
-		static string Down(Vector3 p)
+		internal static string Down(Vector3 p)
 		{
 			DrawLine dl = DrawLine.Instance;
 			Vector3 m = dl.MiddlePosition[dl.SlingNo].position, rest = dl.Ball.parent.TransformPoint(dl.BallDefaultpos);

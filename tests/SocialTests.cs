@@ -16,7 +16,7 @@ namespace Tests
 	/// <summary>G11 leaderboard, G12 share and F2 social sample, against the services started in-process.</summary>
 	public class SocialTests
 	{
-		static readonly WebService service = Serve();
+		internal static readonly WebService service = Serve();
 		static int lastId = 5000;
 
 		static WebService Serve()
@@ -31,10 +31,10 @@ namespace Tests
 		}
 
 		/// <summary>New Facebook ids, each account a friend of the others.</summary>
-		static string[] Ids(int count) { return Enumerable.Range(0, count).Select(i => (++lastId).ToString()).ToArray(); }
+		internal static string[] Ids(int count) { return Enumerable.Range(0, count).Select(i => (++lastId).ToString()).ToArray(); }
 
 		/// <summary>An accounts file where signedIn signs in; names go with ids.</summary>
-		static string Facebook(string signedIn, string[] ids, params string[] names)
+		internal static string Facebook(string signedIn, string[] ids, params string[] names)
 		{
 			string file = Path.GetTempFileName();
 			File.WriteAllText(file, JsonConvert.SerializeObject(new { signedIn, accounts = ids.Select((id, i) => new { id, name = names[i], friends = ids.Where(f => f != id) }) }));
@@ -50,7 +50,7 @@ namespace Tests
 			return PRIDALINRequestBuilder.GetXMLResult(www.text, op + "Result");
 		}
 
-		static Game Start(string scene, string accounts, long best)
+		internal static Game Start(string scene, string accounts, long best)
 		{
 			Game game = new Game();
 			FB.AccountsFile = accounts;

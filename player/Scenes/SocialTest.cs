@@ -27,7 +27,7 @@ namespace Player
 		}
 
 		/// <summary>IAPCreator with the sign-in group, five score rows, the user's name and the log-out button.</summary>
-		public static void LeaderboardGroups(Vector3 position)
+		public static IAPCreator LeaderboardGroups(Vector3 position)
 		{
 			IAPCreator creator = new GameObject("Leaderboard").AddComponent<IAPCreator>();
 			creator.transform.position = position;
@@ -49,6 +49,7 @@ namespace Player
 			creator.username = Child(creator.gameObject, "UserName", 4f).AddComponent<TextMesh>();
 			creator.logOutButton = Child(creator.gameObject, "LogOut", -4f);
 			Button(creator.logOutButton, creator, "LogOut");
+			return creator;
 		}
 
 		static GameObject Child(GameObject parent, string name, float y)
