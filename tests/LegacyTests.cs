@@ -140,7 +140,7 @@ namespace Tests
 			{
 				Application.platform = RuntimePlatform.OSXEditor;
 				game.Run("set Shock ButtonDX horizontalAnchor Left", "frames 1", "click Shock", "wait 0.5");
-				Assert.Contains("_Child active at (193.5, 7.0, 9.0) turned (0.0, 0.0, 0.0) scale (2.0, 1.0, 1.0)", game.Run("find _Child"));
+				Assert.Contains("_Child active at (193.5, 7.0, 9.0) turned (0.0, 0.0, 0.0) scale (2.0, 1.0, 1.0)", game.Run("find Shock/_Child"));
 				BoxCollider box = Session.Named("Shock", false).GetComponent<BoxCollider>();
 				Assert.Equal((new Vector3(1f, 0f, 0f), new Vector3(2f, 1f, 0.01f)), (box.center, box.size));
 

@@ -21,7 +21,7 @@ namespace Tests
 			InputX.enabled = true;
 			ExtraPower.data.Bomb = ExtraPower.data.Rocket = 2;
 			ExtraPower.data.Bat = 3;
-			ExtraPower.data.Coins = 0;
+			ExtraPower.data.Coins = ExtraPower.data.CurrentSling = 0;
 			UnityEngine.Random.InitState(7);
 			return new Game(scene);
 		}
