@@ -23,15 +23,11 @@ namespace Tests
 		static readonly Master master = new Master(0);
 		static readonly WebService service = Serve();
 
+		/// <summary>The social tests' web service, naming this master server.</summary>
 		static WebService Serve()
 		{
-			TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
-			probe.Start();
-			int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-			probe.Stop();
-			WebService s = new WebService(port) { MasterServer = "127.0.0.1:" + master.Port };
-			s.Start();
-			return s;
+			SocialTests.service.MasterServer = "127.0.0.1:" + master.Port;
+			return SocialTests.service;
 		}
 
 		/// <summary>`dotnet player.dll SCENE` on the in-process services: commands as typed, output as printed.</summary>

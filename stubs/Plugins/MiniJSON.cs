@@ -77,12 +77,5 @@ namespace ANMiniJSON
 			return reader.TokenType;
 		}
 
-		/// <summary>
-		/// Writes dictionaries, lists, strings, numbers, booleans and null as compact JSON.
-		/// </summary>
-		public static string Serialize(object obj)
-		{
-			return JsonConvert.SerializeObject(obj);
-		}
 	}
 }

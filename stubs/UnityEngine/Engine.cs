@@ -24,8 +24,6 @@ namespace UnityEngine
 		public static event Action FixedStep;
 		/// <summary>Called each frame before Update (pointer messages, network messages).</summary>
 		public static event Action BeforeUpdate;
-		/// <summary>Called each frame after the coroutines (animators, particles).</summary>
-		public static event Action AfterUpdate;
 
 		/// <summary>True when the player runs as the editor: OnDrawGizmos is sent each frame.</summary>
 		public static bool EditorMode { get; set; }
@@ -35,8 +33,6 @@ namespace UnityEngine
 			scenes.Add((name, build));
 			return scenes.Count - 1;
 		}
-		public static int SceneCount { get { return scenes.Count; } }
-		public static string SceneName(int index) { return scenes[index].name; }
 		public static int SceneIndex(string name)
 		{
 			int index = scenes.FindIndex(s => s.name == name);
@@ -78,8 +74,7 @@ namespace UnityEngine
 			levelToLoad = null;
 			foreach (GameObject go in SceneObjects().ToArray())
 				if (go.transform.parentTransform == null && !go.transform.root.gameObject.keepOnLoad) DestroyNow(go);
-			Application.loadedLevelIndex = index;
-			Application.loadedLevelName = scenes[index].name;
+			Application.loadedLevel = index;
 			Loading(scenes[index].build);
 			foreach (MonoBehaviour mb in ActiveBehaviours(false)) Message(mb, "OnLevelWasLoaded", index);
 		}
@@ -131,7 +126,6 @@ namespace UnityEngine
 							try { fc.FrameUpdate(); }
 							catch (Exception e) { Debug.LogException(e); }
 						}
-			Safe(AfterUpdate);
 			foreach (MonoBehaviour mb in ActiveBehaviours()) Message(mb, "LateUpdate", null);
 			GUILayout.BeginFrame();
 			foreach (MonoBehaviour mb in ActiveBehaviours()) Message(mb, "OnGUI", null);

@@ -22,10 +22,7 @@ namespace UnityEngine
 		float playedAt = float.NegativeInfinity;
 		public AudioClip clip { get; set; }
 		public float volume { get; set; } = 1f;
-		public float pitch { get; set; } = 1f;
 		public bool loop { get; set; }
-		public bool mute { get; set; }
-		public bool playOnAwake { get; set; } = true;
 		public bool isPlaying { get { return clip != null && (loop || Time.time - playedAt < clip.length); } }
 		public void Play()
 		{
@@ -56,10 +53,8 @@ namespace UnityEngine
 		public float duration { get; set; } = 1f;
 		public float startLifetime { get; set; } = 1f;
 		public bool loop { get; set; }
-		public bool playOnAwake { get; set; }
 		public bool enableEmission { get; set; } = true;
 		public bool isPlaying { get { return playing && (loop || Time.time - playedAt < duration); } }
-		public bool isStopped { get { return !IsAlive(false); } }
 		public int particleCount { get { return emitted.Count(t => Time.time - t < startLifetime); } }
 
 		public void Play() { Play(true); }
@@ -89,8 +84,6 @@ namespace UnityEngine
 			return withChildren ? gameObject.GetComponentsInChildren<ParticleSystem>(true) : new[] { this };
 		}
 	}
-
-	public enum WrapMode { Once = 1, Loop = 2, PingPong = 4, Default = 0, ClampForever = 8 }
 
 	[Serializable]
 	public struct Keyframe
@@ -134,7 +127,6 @@ namespace UnityEngine
 	{
 		public float time;
 		public string functionName;
-		public string stringParameter;
 	}
 
 	public sealed class AnimationClip : Object
@@ -149,14 +141,6 @@ namespace UnityEngine
 	public class RuntimeAnimatorController : Object
 	{
 		public readonly List<AnimationClip> clips = new List<AnimationClip>();
-		public AnimationClip[] animationClips { get { return clips.ToArray(); } }
-	}
-
-	public struct AnimatorStateInfo
-	{
-		internal string state;
-		public float normalizedTime;
-		public bool IsName(string name) { return state == name; }
 	}
 
 	/// <summary>Plays one clip at a time: the controller's first at start, another after Play or CrossFade.
@@ -165,8 +149,6 @@ namespace UnityEngine
 	{
 		string state;
 		float stateTime;
-		readonly Dictionary<string, float> floats = new Dictionary<string, float>();
-		readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
 		public RuntimeAnimatorController runtimeAnimatorController { get; set; }
 		public float speed { get; set; } = 1f;
 		public bool applyRootMotion { get; set; }
@@ -187,18 +169,7 @@ namespace UnityEngine
 			}
 		}
 		public void Play(string stateName) { state = stateName; stateTime = 0f; }
-		public void Play(string stateName, int layer) { Play(stateName); }
 		public void CrossFade(string stateName, float transitionDuration) { Play(stateName); }
-		public void CrossFade(string stateName, float transitionDuration, int layer) { Play(stateName); }
-		public void SetFloat(string name, float value) { floats[name] = value; }
-		public float GetFloat(string name) { floats.TryGetValue(name, out float v); return v; }
-		public void SetBool(string name, bool value) { bools[name] = value; }
-		public bool GetBool(string name) { bools.TryGetValue(name, out bool v); return v; }
-		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layer)
-		{
-			AnimationClip clip = Clip(CurrentState);
-			return new AnimatorStateInfo { state = CurrentState, normalizedTime = clip == null ? 0f : stateTime / clip.length };
-		}
 
 		void IFrameComponent.FrameUpdate()
 		{
@@ -215,22 +186,15 @@ namespace UnityEngine
 				bool passed = clip.loop
 					? Mathf.FloorToInt((to - e.time) / len) > Mathf.FloorToInt((from - e.time) / len) && to >= e.time
 					: from < e.time && to >= e.time;
-				if (passed && state == current) gameObject.SendMessage(e.functionName, e.stringParameter, SendMessageOptions.DontRequireReceiver);
+				if (passed && state == current) gameObject.SendMessage(e.functionName, SendMessageOptions.DontRequireReceiver);
 			}
 		}
 	}
 
-	public sealed class GUILayoutOption
-	{
-		internal readonly string kind;
-		internal readonly float value;
-		internal GUILayoutOption(string kind, float value) { this.kind = kind; this.value = value; }
-	}
+	/// <summary>No layout is made: an option is taken and left as it is.</summary>
+	public sealed class GUILayoutOption { }
 
-	public class GUIStyle { }
-
-	/// <summary>Records the text each OnGUI draws; no window is shown and no pointer reaches it,
-	/// so a Button reports no press.</summary>
+	/// <summary>Records the text each OnGUI draws; no window is shown.</summary>
 	public static class GUILayout
 	{
 		static List<string> drawing = new List<string>();
@@ -240,17 +204,10 @@ namespace UnityEngine
 		internal static void BeginFrame() { drawing = new List<string>(); }
 		internal static void EndFrame() { Drawn = drawing; }
 		public static void Label(string text, params GUILayoutOption[] options) { drawing.Add(text); }
-		public static void Box(string text, params GUILayoutOption[] options) { drawing.Add(text); }
 		public static void Box(Texture image, params GUILayoutOption[] options) { drawing.Add("<" + (image == null ? "no image" : image.name + " " + image.width + "x" + image.height) + ">"); }
-		public static bool Button(string text, params GUILayoutOption[] options) { drawing.Add("[" + text + "]"); return false; }
 		public static void Space(float pixels) { }
 		public static Vector2 BeginScrollView(Vector2 scrollPosition, params GUILayoutOption[] options) { return scrollPosition; }
 		public static void EndScrollView() { }
-		public static void BeginHorizontal(params GUILayoutOption[] options) { }
-		public static void EndHorizontal() { }
-		public static void BeginVertical(params GUILayoutOption[] options) { }
-		public static void EndVertical() { }
-		public static GUILayoutOption Width(float width) { return new GUILayoutOption("width", width); }
-		public static GUILayoutOption Height(float height) { return new GUILayoutOption("height", height); }
+		public static GUILayoutOption Width(float width) { return new GUILayoutOption(); }
 	}
 }

@@ -24,8 +24,6 @@ namespace UnityEngine
 		TooManyConnectedPlayers = 18, InvalidPassword = 23
 	}
 	public enum NetworkPeerType { Disconnected = 0, Server = 1, Client = 2, Connecting = 3 }
-	public enum MasterServerEvent { RegistrationFailedGameName, RegistrationFailedGameType, RegistrationFailedNoServer, RegistrationSucceeded, HostListReceived }
-	public enum NetworkStateSynchronization { Off, ReliableDeltaCompressed, Unreliable }
 
 	public struct NetworkPlayer
 	{
@@ -35,7 +33,6 @@ namespace UnityEngine
 		public string ipAddress { get { return address ?? "0.0.0.0"; } }
 		public string externalIP { get { return ipAddress; } }
 		public int port { get { return portNumber; } }
-		public string guid { get { return index.ToString(); } }
 		public override string ToString() { return index.ToString(); }
 		public override bool Equals(object other) { return other is NetworkPlayer p && p.index == index; }
 		public override int GetHashCode() { return index; }
@@ -43,44 +40,24 @@ namespace UnityEngine
 		public static bool operator !=(NetworkPlayer a, NetworkPlayer b) { return a.index != b.index; }
 	}
 
-	public struct NetworkViewID
-	{
-		internal int id;
-		public override string ToString() { return "AllocatedID: " + id; }
-	}
-
-	public struct NetworkMessageInfo
-	{
-		public double timestamp { get; internal set; }
-		public NetworkPlayer sender { get; internal set; }
-		public NetworkView networkView { get; internal set; }
-	}
-
-	public class BitStream
-	{
-		public bool isWriting { get; internal set; }
-		public bool isReading { get { return !isWriting; } }
-	}
+	/// <summary>No state is synchronised, so no stream or message info is ever made.</summary>
+	public struct NetworkMessageInfo { }
+	public class BitStream { }
 
 	public class HostData
 	{
-		public bool useNat;
 		public string gameType;
 		public string gameName;
 		public int connectedPlayers;
 		public int playerLimit;
 		public string[] ip;
 		public int port;
-		public bool passwordProtected;
 		public string comment;
 		public string guid;
 	}
 
 	public class NetworkView : Behaviour
 	{
-		public NetworkViewID viewID { get; set; }
-		public Component observed { get; set; }
-		public NetworkStateSynchronization stateSynchronization { get; set; }
 		/// <summary>Calls the [RPC] methods of that name on this view's object on the peers the mode names; views match by object name.</summary>
 		public void RPC(string name, RPCMode mode, params object[] args) { Network.Call(this, name, (int)mode, -1, args); }
 		public void RPC(string name, NetworkPlayer target, params object[] args) { Network.Call(this, name, -1, target.index, args); }
@@ -143,7 +120,6 @@ namespace UnityEngine
 		{
 			internal string view, method;
 			internal int mode, target;
-			internal NetworkPlayer sender;
 			internal object[] args;
 		}
 
@@ -325,7 +301,7 @@ namespace UnityEngine
 				Debug.LogError("Can't send RPC function since no connection was started");
 				return;
 			}
-			RpcCall call = new RpcCall { view = view.gameObject.name, method = name, mode = mode, target = target, sender = me, args = args ?? new object[0] };
+			RpcCall call = new RpcCall { view = view.gameObject.name, method = name, mode = mode, target = target, args = args ?? new object[0] };
 			byte[] bytes = Encode(call);
 			if (peer == NetworkPeerType.Server) { Route(call, null); return; }
 			if (target >= 0 ? target == me.index : mode == (int)RPCMode.All || mode == (int)RPCMode.AllBuffered) Execute(call);
@@ -353,11 +329,7 @@ namespace UnityEngine
 					{
 						if (m.Name != call.method || !m.IsDefined(typeof(RPC))) continue;
 						found = true;
-						ParameterInfo[] ps = m.GetParameters();
-						object[] args = call.args;
-						if (ps.Length == args.Length + 1 && ps[ps.Length - 1].ParameterType == typeof(NetworkMessageInfo))
-							args = args.Append(new NetworkMessageInfo { timestamp = Time.time, sender = call.sender, networkView = go.GetComponent<NetworkView>() }).ToArray();
-						try { m.Invoke(mb, args); }
+						try { m.Invoke(mb, call.args); }
 						catch (TargetInvocationException e) { Debug.LogException(e.InnerException); }
 						catch (Exception e) when (e is ArgumentException || e is TargetParameterCountException) { Debug.LogError("RPC " + call.method + " called with the wrong arguments"); }
 					}
@@ -373,7 +345,6 @@ namespace UnityEngine
 				w.Write(call.method);
 				w.Write(call.mode);
 				w.Write(call.target);
-				WritePlayer(w, call.sender);
 				w.Write(call.args.Length);
 				foreach (object a in call.args)
 				{
@@ -388,7 +359,7 @@ namespace UnityEngine
 
 		static RpcCall Decode(BinaryReader r)
 		{
-			RpcCall call = new RpcCall { view = r.ReadString(), method = r.ReadString(), mode = r.ReadInt32(), target = r.ReadInt32(), sender = ReadPlayer(r) };
+			RpcCall call = new RpcCall { view = r.ReadString(), method = r.ReadString(), mode = r.ReadInt32(), target = r.ReadInt32() };
 			call.args = new object[r.ReadInt32()];
 			for (int i = 0; i < call.args.Length; i++)
 			{

@@ -49,8 +49,7 @@ namespace UnityEngine
 			if (IsNull(obj)) return;
 			Engine.QueueDestroy(obj, t);
 		}
-		public static void DestroyImmediate(Object obj) { DestroyImmediate(obj, false); }
-		public static void DestroyImmediate(Object obj, bool allowDestroyingAssets)
+		public static void DestroyImmediate(Object obj)
 		{
 			if (IsNull(obj)) return;
 			Engine.DestroyNow(obj);
@@ -137,7 +136,6 @@ namespace UnityEngine
 
 		static void CopyFields(Component from, Component to, Dictionary<object, object> map)
 		{
-			to.name = from.name;
 			if (from is Behaviour b) ((Behaviour)to).enabledFlag = b.enabledFlag;
 			for (Type t = from.GetType(); t != null && t != typeof(MonoBehaviour) && t != typeof(Behaviour) && t != typeof(Component); t = t.BaseType)
 			{
@@ -147,12 +145,12 @@ namespace UnityEngine
 					if (f.IsInitOnly && !engine) continue;
 					if (!engine && !f.IsPublic && f.GetCustomAttribute<SerializeField>() == null) continue;
 					if (!engine && (f.IsDefined(typeof(NonSerializedAttribute), false) || f.FieldType.IsSubclassOf(typeof(Delegate)))) continue;
-					f.SetValue(to, CopyValue(f.GetValue(from), map, engine));
+					f.SetValue(to, CopyValue(f.GetValue(from), map));
 				}
 			}
 		}
 
-		internal static object CopyValue(object value, Dictionary<object, object> map, bool engine)
+		static object CopyValue(object value, Dictionary<object, object> map)
 		{
 			if (value == null) return null;
 			if (map.TryGetValue(value, out object mapped)) return mapped;
@@ -161,13 +159,13 @@ namespace UnityEngine
 			if (value is Array array)
 			{
 				Array copy = Array.CreateInstance(t.GetElementType(), array.Length);
-				for (int i = 0; i < array.Length; i++) copy.SetValue(CopyValue(array.GetValue(i), map, engine), i);
+				for (int i = 0; i < array.Length; i++) copy.SetValue(CopyValue(array.GetValue(i), map), i);
 				return copy;
 			}
 			if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>))
 			{
 				IList list = (IList)Activator.CreateInstance(t);
-				foreach (object item in (IList)value) list.Add(CopyValue(item, map, engine));
+				foreach (object item in (IList)value) list.Add(CopyValue(item, map));
 				return list;
 			}
 			if (t.IsValueType || t.IsDefined(typeof(SerializableAttribute), false)) return CopyPlain(value, map);
@@ -181,7 +179,7 @@ namespace UnityEngine
 			if (!t.IsValueType) map[value] = copy;
 			for (Type ty = t; ty != null && ty != typeof(object) && ty != typeof(ValueType); ty = ty.BaseType)
 				foreach (FieldInfo f in ty.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-					f.SetValue(copy, CopyValue(f.GetValue(value), map, true));
+					f.SetValue(copy, CopyValue(f.GetValue(value), map));
 			return copy;
 		}
 	}

@@ -8,8 +8,6 @@ using System.Linq;
 
 namespace UnityEngine
 {
-	public enum ForceMode { Force = 0, Impulse = 1, VelocityChange = 2, Acceleration = 5 }
-
 	public class Rigidbody : Component
 	{
 		static Rigidbody() { Engine.FixedStep += Physics.Simulate; }
@@ -32,13 +30,10 @@ namespace UnityEngine
 		}
 		public Vector3 position { get { return transform.position; } set { transform.position = value; } }
 		public Quaternion rotation { get { return transform.rotation; } set { transform.rotation = value; } }
-		public void AddForce(Vector3 force) { AddForce(force, ForceMode.Force); }
 		/// <summary>The change of velocity lands at the next fixed step; a kinematic body takes none.</summary>
-		public void AddForce(Vector3 force, ForceMode mode)
+		public void AddForce(Vector3 force)
 		{
-			if (kinematic) return;
-			float dt = Time.fixedDeltaTime;
-			pending += mode == ForceMode.Force ? force * (dt / mass) : mode == ForceMode.Acceleration ? force * dt : mode == ForceMode.Impulse ? force / mass : force;
+			if (!kinematic) pending += force * (Time.fixedDeltaTime / mass);
 		}
 	}
 
@@ -62,11 +57,11 @@ namespace UnityEngine
 		public bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance)
 		{
 			hitInfo = new RaycastHit();
-			if (!Intersect(ray, out float distance, out Vector3 normal) || distance > maxDistance) return false;
-			hitInfo = new RaycastHit { point = ray.GetPoint(distance), normal = normal, distance = distance, collider = this };
+			if (!Intersect(ray, out float distance) || distance > maxDistance) return false;
+			hitInfo = new RaycastHit { point = ray.GetPoint(distance), distance = distance, collider = this };
 			return true;
 		}
-		internal virtual bool Intersect(Ray ray, out float distance, out Vector3 normal) { distance = 0f; normal = Vector3.zero; return false; }
+		internal virtual bool Intersect(Ray ray, out float distance) { distance = 0f; return false; }
 		/// <summary>World centre, rotation, half size; radius below 0 for a box.</summary>
 		internal virtual void Shape(out Vector3 c, out Quaternion r, out Vector3 half, out float radius) { c = transform.position; r = transform.rotation; half = Vector3.zero; radius = 0f; }
 	}
@@ -76,18 +71,14 @@ namespace UnityEngine
 		public Vector3 center { get; set; }
 		public Vector3 size { get; set; } = Vector3.one;
 
-		internal override bool Intersect(Ray ray, out float distance, out Vector3 normal)
+		internal override bool Intersect(Ray ray, out float distance)
 		{
 			distance = 0f;
-			normal = Vector3.zero;
-			Quaternion inv = Quaternion.Inverse(transform.rotation);
-			Vector3 scale = transform.lossyScale;
-			Vector3 half = Vector3.Scale(size, new Vector3(Mathf.Abs(scale.x), Mathf.Abs(scale.y), Mathf.Abs(scale.z))) * 0.5f;
-			Vector3 origin = inv * (ray.origin - transform.TransformPoint(center));
+			Shape(out Vector3 c, out Quaternion r, out Vector3 half, out float radius);
+			Quaternion inv = Quaternion.Inverse(r);
+			Vector3 origin = inv * (ray.origin - c);
 			Vector3 dir = inv * ray.direction;
 			float near = float.NegativeInfinity, far = float.PositiveInfinity;
-			int axis = -1;
-			float sign = 1f;
 			for (int i = 0; i < 3; i++)
 			{
 				if (Mathf.Abs(dir[i]) < 1e-8f)
@@ -96,16 +87,11 @@ namespace UnityEngine
 					continue;
 				}
 				float t1 = (-half[i] - origin[i]) / dir[i], t2 = (half[i] - origin[i]) / dir[i];
-				float s = -1f;
-				if (t1 > t2) { float tmp = t1; t1 = t2; t2 = tmp; s = 1f; }
-				if (t1 > near) { near = t1; axis = i; sign = s; }
-				if (t2 < far) far = t2;
+				near = Mathf.Max(near, Mathf.Min(t1, t2));
+				far = Mathf.Min(far, Mathf.Max(t1, t2));
 				if (near > far || far < 0f) return false;
 			}
 			distance = near < 0f ? 0f : near;
-			Vector3 n = Vector3.zero;
-			if (axis >= 0) n[axis] = sign;
-			normal = transform.rotation * n;
 			return true;
 		}
 		internal override void Shape(out Vector3 c, out Quaternion r, out Vector3 half, out float radius)
@@ -131,19 +117,16 @@ namespace UnityEngine
 			}
 		}
 
-		internal override bool Intersect(Ray ray, out float distance, out Vector3 normal)
+		internal override bool Intersect(Ray ray, out float distance)
 		{
 			distance = 0f;
-			normal = Vector3.zero;
-			Vector3 c = transform.TransformPoint(center);
 			float r = WorldRadius;
-			Vector3 m = ray.origin - c;
+			Vector3 m = ray.origin - transform.TransformPoint(center);
 			float b = Vector3.Dot(m, ray.direction), k = Vector3.Dot(m, m) - r * r;
 			if (k > 0f && b > 0f) return false;
 			float disc = b * b - k;
 			if (disc < 0f) return false;
 			distance = Mathf.Max(0f, -b - Mathf.Sqrt(disc));
-			normal = (ray.GetPoint(distance) - c).normalized;
 			return true;
 		}
 		internal override void Shape(out Vector3 c, out Quaternion r, out Vector3 half, out float radius)
@@ -158,17 +141,8 @@ namespace UnityEngine
 	public struct RaycastHit
 	{
 		public Vector3 point;
-		public Vector3 normal;
 		public float distance;
 		public Collider collider;
-		public Transform transform { get { return collider == null ? null : collider.transform; } }
-		public Rigidbody rigidbody { get { return collider == null ? null : collider.attachedRigidbody; } }
-	}
-
-	public class ContactPoint
-	{
-		public Vector3 point;
-		public Vector3 normal;
 	}
 
 	public class Collision
@@ -176,9 +150,6 @@ namespace UnityEngine
 		public Collider collider { get; internal set; }
 		public Rigidbody rigidbody { get { return collider == null ? null : collider.attachedRigidbody; } }
 		public GameObject gameObject { get { return collider == null ? null : collider.gameObject; } }
-		public Transform transform { get { return collider == null ? null : collider.transform; } }
-		public Vector3 relativeVelocity { get; internal set; }
-		public ContactPoint[] contacts { get; internal set; } = new ContactPoint[0];
 	}
 
 	public static class Physics
@@ -222,7 +193,7 @@ namespace UnityEngine
 				all.Add(sh);
 			}
 			float dt = Time.fixedDeltaTime;
-			var hits = new List<(Shaped a, Shaped b, Vector3 n, bool trigger)>();
+			var hits = new List<(Shaped a, Shaped b, bool trigger)>();
 			var now = new HashSet<(int, int)>();
 			Rigidbody[] bodies = Engine.SceneObjects().Where(g => g.activeInHierarchy).SelectMany(g => g.GetComponents<Rigidbody>()).ToArray();
 			foreach (Rigidbody rb in bodies)
@@ -242,7 +213,7 @@ namespace UnityEngine
 			}
 			HashSet<(int, int)> before = touching;
 			touching = now;
-			foreach (var (a, b, n, trigger) in hits)
+			foreach (var (a, b, trigger) in hits)
 			{
 				if (before.Contains(Key(a.col, b.col))) continue;
 				if (trigger)
@@ -251,13 +222,11 @@ namespace UnityEngine
 					Engine.SendToActive(b.col.gameObject, "OnTriggerEnter", a.col);
 					continue;
 				}
-				Vector3 rel = Velocity(a.body) - Velocity(b.body);
-				Engine.SendToActive(a.col.gameObject, "OnCollisionEnter", new Collision { collider = b.col, relativeVelocity = rel, contacts = new[] { new ContactPoint { point = a.c - n * a.bound, normal = n } } });
-				Engine.SendToActive(b.col.gameObject, "OnCollisionEnter", new Collision { collider = a.col, relativeVelocity = -rel, contacts = new[] { new ContactPoint { point = a.c - n * a.bound, normal = -n } } });
+				Engine.SendToActive(a.col.gameObject, "OnCollisionEnter", new Collision { collider = b.col });
+				Engine.SendToActive(b.col.gameObject, "OnCollisionEnter", new Collision { collider = a.col });
 			}
 		}
 
-		static Vector3 Velocity(Rigidbody rb) { return rb == null ? Vector3.zero : rb.velocity; }
 		static (int, int) Key(Collider a, Collider b)
 		{
 			int x = a.GetInstanceID(), y = b.GetInstanceID();
@@ -266,7 +235,7 @@ namespace UnityEngine
 
 		/// <summary>The body's colliders against the rest. A collision needs a dynamic body (this one);
 		/// a trigger needs a body of either kind.</summary>
-		static void Contacts(Rigidbody rb, List<Shaped> own, List<Shaped> all, HashSet<(int, int)> now, List<(Shaped, Shaped, Vector3, bool)> hits)
+		static void Contacts(Rigidbody rb, List<Shaped> own, List<Shaped> all, HashSet<(int, int)> now, List<(Shaped, Shaped, bool)> hits)
 		{
 			bool dynamic = !rb.isKinematic;
 			foreach (Shaped a in own)
@@ -277,7 +246,7 @@ namespace UnityEngine
 					bool otherDynamic = b.body != null && !b.body.isKinematic;
 					if (!dynamic && (!trigger || otherDynamic)) continue;
 					if ((a.c - b.c).magnitude > a.bound + b.bound + Skin || !Touch(a, b, out Vector3 n, out float depth)) continue;
-					if (now.Add(Key(a.col, b.col))) hits.Add((a, b, n, trigger));
+					if (now.Add(Key(a.col, b.col))) hits.Add((a, b, trigger));
 					if (trigger || depth <= 0f) continue;
 					Vector3 va = rb.velocity;
 					if (otherDynamic)
@@ -359,9 +328,7 @@ namespace UnityEngine
 		}
 
 		public static bool Raycast(Ray ray, out RaycastHit hitInfo) { return Raycast(ray, out hitInfo, Mathf.Infinity, -1); }
-		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance) { return Raycast(ray, out hitInfo, maxDistance, -1); }
 		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo) { return Raycast(new Ray(origin, direction), out hitInfo, Mathf.Infinity, -1); }
-		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance) { return Raycast(new Ray(origin, direction), out hitInfo, maxDistance, -1); }
 		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance, int layerMask)
 		{
 			hitInfo = new RaycastHit();

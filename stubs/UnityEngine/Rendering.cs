@@ -36,8 +36,6 @@ namespace UnityEngine
 			this.height = height;
 			pixels = new Color[width * height];
 		}
-		public Color GetPixel(int x, int y) { return pixels[y * width + x]; }
-		public void SetPixel(int x, int y, Color color) { pixels[y * width + x] = color; }
 		/// <summary>Nothing is rendered, so the screen's pixels read back are blank.</summary>
 		public void ReadPixels(Rect source, int destX, int destY)
 		{
@@ -94,8 +92,7 @@ namespace UnityEngine
 	public class RenderTexture : Texture
 	{
 		public static RenderTexture active { get; set; }
-		public int depth { get; set; }
-		public RenderTexture(int width, int height, int depth) { this.width = width; this.height = height; this.depth = depth; }
+		public RenderTexture(int width, int height, int depth) { this.width = width; this.height = height; }
 	}
 
 	public class Material : Object
@@ -103,13 +100,11 @@ namespace UnityEngine
 		readonly Dictionary<string, float> floats = new Dictionary<string, float>();
 		readonly Dictionary<string, Texture> textures = new Dictionary<string, Texture>();
 		public Shader shader { get; set; }
-		public Color color { get; set; } = Color.white;
 		public Texture mainTexture { get { return GetTexture("_MainTex"); } set { SetTexture("_MainTex", value); } }
 		public Material(Shader shader) { this.shader = shader; name = shader == null ? "" : shader.name; }
 		public Material(Material source)
 		{
 			shader = source.shader;
-			color = source.color;
 			name = source.name;
 			foreach (var kv in source.floats) floats[kv.Key] = kv.Value;
 			foreach (var kv in source.textures) textures[kv.Key] = kv.Value;
@@ -136,45 +131,29 @@ namespace UnityEngine
 			}
 			set { shared = own = value; }
 		}
-		public Material[] materials { get { return material == null ? new Material[0] : new[] { material }; } }
-		public Material[] sharedMaterials { get { return shared == null ? new Material[0] : new[] { shared }; } }
 	}
 	public class MeshRenderer : Renderer { }
 
 	public class Mesh : Object { }
 	public class MeshFilter : Component
 	{
-		public Mesh mesh { get; set; }
-		public Mesh sharedMesh { get { return mesh; } set { mesh = value; } }
+		public Mesh sharedMesh { get; set; }
 	}
 
 	public class Font : Object { }
-	public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
-	public enum TextAlignment { Left, Center, Right }
 
 	public class TextMesh : Component
 	{
 		public string text { get; set; } = "";
-		public Color color { get; set; } = Color.white;
-		public int fontSize { get; set; }
-		public float characterSize { get; set; } = 1f;
-		public TextAnchor anchor { get; set; }
-		public TextAlignment alignment { get; set; }
-		public Font font { get; set; }
 	}
 
 	public class LineRenderer : Renderer
 	{
 		Vector3[] points = new Vector3[2];
-		public bool useWorldSpace { get; set; } = true;
-		public float startWidth { get; private set; } = 1f;
-		public float endWidth { get; private set; } = 1f;
-		public int positionCount { get { return points.Length; } set { SetVertexCount(value); } }
-		public void SetVertexCount(int count) { Array.Resize(ref points, count); }
 		public void SetPosition(int index, Vector3 position) { points[index] = position; }
 		public Vector3 GetPosition(int index) { return points[index]; }
-		public void SetWidth(float start, float end) { startWidth = start; endWidth = end; }
-		public void SetColors(Color start, Color end) { }
+		/// <summary>Nothing is drawn, so the width is not kept.</summary>
+		public void SetWidth(float start, float end) { }
 	}
 
 	public struct Ray
@@ -186,8 +165,6 @@ namespace UnityEngine
 		public Vector3 GetPoint(float distance) { return origin + dir * distance; }
 	}
 
-	public enum CameraClearFlags { Skybox = 1, SolidColor = 2, Depth = 3, Nothing = 4 }
-
 	public class Camera : Behaviour
 	{
 		float? aspectSet;
@@ -198,14 +175,11 @@ namespace UnityEngine
 		public float orthographicSize { get; set; } = 5f;
 		public float depth { get; set; }
 		public int cullingMask { get; set; } = -1;
-		public Color backgroundColor { get; set; }
-		public CameraClearFlags clearFlags { get; set; } = CameraClearFlags.Skybox;
 		public RenderTexture targetTexture { get; set; }
 		public float aspect { get { return aspectSet ?? (float)pixelWidth / pixelHeight; } set { aspectSet = value; } }
 		public int pixelWidth { get { return targetTexture != null ? targetTexture.width : Screen.width; } }
 		public int pixelHeight { get { return targetTexture != null ? targetTexture.height : Screen.height; } }
 		public Rect pixelRect { get { return new Rect(0f, 0f, pixelWidth, pixelHeight); } }
-		public Rect rect { get; set; } = new Rect(0f, 0f, 1f, 1f);
 
 		/// <summary>The first enabled camera tagged MainCamera.</summary>
 		public static Camera main
@@ -249,13 +223,6 @@ namespace UnityEngine
 			Vector3 local = Quaternion.Inverse(transform.rotation) * (position - transform.position);
 			Vector2 half = HalfExtent(local.z);
 			return new Vector3((local.x / half.x + 1f) * 0.5f * pixelWidth, (local.y / half.y + 1f) * 0.5f * pixelHeight, local.z);
-		}
-		public Vector3 ScreenToViewportPoint(Vector3 position) { return new Vector3(position.x / pixelWidth, position.y / pixelHeight, position.z); }
-		public Vector3 ViewportToWorldPoint(Vector3 position) { return ScreenToWorldPoint(new Vector3(position.x * pixelWidth, position.y * pixelHeight, position.z)); }
-		public Vector3 WorldToViewportPoint(Vector3 position)
-		{
-			Vector3 s = WorldToScreenPoint(position);
-			return new Vector3(s.x / pixelWidth, s.y / pixelHeight, s.z);
 		}
 		public Ray ScreenPointToRay(Vector3 position)
 		{

@@ -10,34 +10,29 @@ namespace UnityEngine
 {
 	public static class Time
 	{
-		static float current, fixedCurrent, unscaled;
+		static float current, fixedCurrent;
 		static bool inFixedStep;
-		public static float frameDelta = 1f / 60f;
+		const float frameDelta = 1f / 60f;
 
 		public static float time { get { return inFixedStep ? fixedCurrent : current; } }
-		public static float timeSinceLevelLoad { get { return current; } }
-		public static float deltaTime { get { return inFixedStep ? fixedDeltaTime : frameDelta * timeScale; } set { frameDelta = value; } }
-		public static float unscaledDeltaTime { get { return frameDelta; } }
+		public static float deltaTime { get { return inFixedStep ? fixedDeltaTime : frameDelta; } }
 		public static float fixedTime { get { return fixedCurrent; } }
-		public static float fixedDeltaTime { get; set; } = 0.02f;
-		public static float timeScale { get; set; } = 1f;
-		public static float realtimeSinceStartup { get { return unscaled; } }
-		public static float unscaledTime { get { return unscaled; } }
+		public static float fixedDeltaTime { get { return 0.02f; } }
+		/// <summary>No time scale is set, so the game's clock is the real one of the simulation.</summary>
+		public static float realtimeSinceStartup { get { return current; } }
 		public static int frameCount { get; private set; }
 
 		internal static void BeginFrame()
 		{
 			frameCount++;
-			current += frameDelta * timeScale;
-			unscaled += frameDelta;
+			current += frameDelta;
 		}
 		internal static void BeginFixedStep() { fixedCurrent += fixedDeltaTime; inFixedStep = true; }
 		internal static void EndFixedStep() { inFixedStep = false; }
 		internal static void Reset()
 		{
-			current = fixedCurrent = unscaled = 0f;
+			current = fixedCurrent = 0f;
 			frameCount = 0;
-			timeScale = 1f;
 		}
 	}
 
@@ -50,8 +45,6 @@ namespace UnityEngine
 		Mouse0 = 323, Mouse1, Mouse2
 	}
 
-	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
-
 	public static class Input
 	{
 		static readonly HashSet<KeyCode> held = new HashSet<KeyCode>(), down = new HashSet<KeyCode>(), up = new HashSet<KeyCode>();
@@ -59,9 +52,6 @@ namespace UnityEngine
 		static Vector3 pointer, queuedPointer;
 
 		public static Vector3 mousePosition { get { return pointer; } }
-		public static bool anyKey { get { return held.Count > 0; } }
-		public static bool anyKeyDown { get { return down.Count > 0; } }
-		public static bool GetKey(KeyCode key) { return held.Contains(key); }
 		public static bool GetKeyDown(KeyCode key) { return down.Contains(key); }
 		public static bool GetKeyUp(KeyCode key) { return up.Contains(key); }
 		public static bool GetMouseButton(int button) { return held.Contains(KeyCode.Mouse0 + button); }
@@ -88,7 +78,6 @@ namespace UnityEngine
 				else { held.Remove(key); up.Add(key); }
 			}
 		}
-		public static bool HasQueued { get { return queued.Count > 0; } }
 		internal static void Reset()
 		{
 			held.Clear(); down.Clear(); up.Clear(); queued.Clear();
@@ -96,15 +85,10 @@ namespace UnityEngine
 		}
 	}
 
-	public enum ScreenOrientation { Unknown, Portrait, PortraitUpsideDown, LandscapeLeft, LandscapeRight, AutoRotation, Landscape = 3 }
-
 	public static class Screen
 	{
 		public static int width { get; set; } = 1280;
 		public static int height { get; set; } = 720;
-		public static float dpi { get; set; } = 96f;
-		public static ScreenOrientation orientation { get; set; } = ScreenOrientation.LandscapeLeft;
-		public static int sleepTimeout { get; set; }
 	}
 
 	public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13 }
@@ -115,10 +99,7 @@ namespace UnityEngine
 		static RuntimePlatform? platformSet;
 		static string persistentPath;
 
-		public static int loadedLevel { get { return loadedLevelIndex; } }
-		public static int loadedLevelIndex { get; internal set; }
-		public static string loadedLevelName { get; internal set; } = "";
-		public static int levelCount { get { return Engine.SceneCount; } }
+		public static int loadedLevel { get; internal set; }
 		public static bool isPlaying { get { return true; } }
 		public static bool isEditor { get { return Engine.EditorMode; } }
 		/// <summary>Android as the game is built for, or the editor's platform when the player runs as the editor.</summary>
@@ -135,9 +116,6 @@ namespace UnityEngine
 			set { persistentPath = value; PlayerPrefs.Unload(); }
 		}
 		public static NetworkReachability internetReachability { get; set; } = NetworkReachability.ReachableViaLocalAreaNetwork;
-		public static int targetFrameRate { get; set; }
-		public static bool runInBackground { get; set; }
-		public static bool quitRequested { get; private set; }
 
 		public static void LoadLevel(int index) { Engine.RequestLoad(index); }
 		public static void LoadLevel(string name)
@@ -146,8 +124,6 @@ namespace UnityEngine
 			if (index < 0) Debug.LogError("Level '" + name + "' (-1) couldn't be loaded because it has not been added to the build settings.");
 			else Engine.RequestLoad(index);
 		}
-		public static void Quit() { quitRequested = true; }
-		public static void OpenURL(string url) { Debug.Log("OpenURL " + url); }
 	}
 
 	public static class Debug
@@ -163,14 +139,11 @@ namespace UnityEngine
 		}
 		public static void Log(object message) { Write(message == null ? "Null" : message.ToString()); }
 		public static void Log(object message, Object context) { Log(message); }
-		public static void LogWarning(object message) { Write("Warning: " + message); }
 		public static void LogError(object message) { Write("Error: " + message); }
 		public static void LogError(object message, Object context) { LogError(message); }
 		public static void LogException(Exception exception) { Write("Exception: " + exception); }
 		public static void DrawLine(Vector3 start, Vector3 end) { }
 		public static void DrawLine(Vector3 start, Vector3 end, Color color) { }
-		public static void DrawRay(Vector3 start, Vector3 dir) { }
-		public static void DrawRay(Vector3 start, Vector3 dir, Color color) { }
 	}
 
 	public class AsyncOperation : YieldInstruction, IWait

@@ -8,20 +8,18 @@ using System.Threading.Tasks;
 
 namespace UnityEngine
 {
-	public class WWW : IDisposable, IWait
+	public class WWW : IWait
 	{
 		static readonly HttpClient client = new HttpClient();
 		readonly Task sending;
+		byte[] bytes;
 
-		public WWW(string url) : this(url, null, null) { }
 		public WWW(string url, byte[] postData, Dictionary<string, string> headers)
 		{
-			this.url = url;
-			HttpRequestMessage request = new HttpRequestMessage(postData == null ? HttpMethod.Get : HttpMethod.Post, url);
-			if (postData != null) request.Content = new ByteArrayContent(postData);
+			HttpRequestMessage request = new HttpRequestMessage(HttpMethod.Post, url) { Content = new ByteArrayContent(postData) };
 			if (headers != null)
 				foreach (KeyValuePair<string, string> header in headers)
-					if (!request.Headers.TryAddWithoutValidation(header.Key, header.Value)) request.Content?.Headers.TryAddWithoutValidation(header.Key, header.Value);
+					request.Content.Headers.TryAddWithoutValidation(header.Key, header.Value);
 			sending = Send(request);
 		}
 
@@ -40,13 +38,9 @@ namespace UnityEngine
 			}
 		}
 
-		public string url { get; private set; }
 		public bool isDone { get { return sending.IsCompleted; } }
 		public string error { get; private set; }
 		public string text { get { return isDone ? System.Text.Encoding.UTF8.GetString(bytes) : ""; } }
-		public byte[] bytes { get; private set; }
-		public Texture2D texture { get { throw new NotImplementedException("no caller reads a texture from the web"); } }
 		bool IWait.keepWaiting { get { sending.Wait(); return false; } }
-		public void Dispose() { }
 	}
 }
