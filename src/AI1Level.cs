@@ -589,7 +589,7 @@ public class AI1Level : MonoBehaviour
 	{
 		if (!this.Dead)
 		{
-			if (triggerd.gameObject.name.Contains("Ball") || triggerd.gameObject.name.Contains("Bomb") || triggerd.gameObject.name.Contains("bat") || triggerd.gameObject.name.Contains("Rocket"))
+			if (triggerd.gameObject.name.Contains("Ball") || triggerd.gameObject.name.Contains("Bomb") || triggerd.gameObject.name.Contains("Bat") || triggerd.gameObject.name.Contains("Rocket"))
 			{
 				Debug.Log(triggerd.gameObject.name);
 				this.Headshot++;
@@ -617,7 +617,7 @@ public class AI1Level : MonoBehaviour
 			{
 				hitobject.gameObject.GetComponent<Rigidbody>().AddForce(new Vector3(-1f, 0f, 0f) * 1000f);
 			}
-			else if (hitobject.gameObject.name.Contains("Ball") || hitobject.gameObject.name.Contains("Bomb") || hitobject.gameObject.name.Contains("bat") || hitobject.gameObject.name.Contains("Rocket"))
+			else if (hitobject.gameObject.name.Contains("Ball") || hitobject.gameObject.name.Contains("Bomb") || hitobject.gameObject.name.Contains("Bat") || hitobject.gameObject.name.Contains("Rocket"))
 			{
 				this.MyHealth -= this.DecreaseHealthNormal;
 				this.Anim.CrossFade("hit2", 0.2f);

@@ -326,10 +326,14 @@ public class GameOverLeaderBoardController : MonoBehaviour
     }
     public void LogOut()
     {
+        StopShowCorutine();
         PRIDALINMultiplayerSocialManager.Instance.Logout();
         lastUploadScore = -1;
         logOutButton.SetActive(false);
         loginGroup.SetActive(true);
+        foreach (ScoreViewElement element in scoreViewGrp.scoreElements)
+            element.SetActive(false);
+        username.text = string.Empty;
     }
     void OnHideUnity(bool isUnityShown)
     {

@@ -45,7 +45,8 @@ public class IAPCreator : MonoBehaviour
         gb.scoreViewGrp = scoreViewGrp; 
         gb.enabled = true; 
     }
-    // The scene's sign-in and log-out buttons send these here, to the object the scene holds.
+    // The scene's sign-in, log-out and leaderboard buttons send these here, to the object the scene holds.
     void Login() { gb.Login(); }
     void LogOut() { gb.LogOut(); }
+    void StartShowCorutine() { gb.StartShowCorutine(); }
 }

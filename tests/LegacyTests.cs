@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Globalization;
 using Player;
 using UnityEngine;
 using Xunit;
@@ -22,14 +21,6 @@ namespace Tests
 		static void Until(Game game, Func<bool> done) { for (int i = 0; i < 3000 && !done(); i++) game.Run("frames 1"); }
 		static void Arrive(Game game, int herePos) { Until(game, () => Enemy.herePos == herePos && !Enemy.walkon); }
 
-		/// <summary>The press in the sling area that sends a shot through p.</summary>
-		static string Down(Vector3 p)
-		{
-			DrawLine dl = DrawLine.Instance;
-			Vector3 m = dl.MiddlePosition[0].position, rest = dl.Ball.parent.TransformPoint(dl.BallDefaultpos);
-			Vector3 s = Camera.main.WorldToScreenPoint(m + (m - p) * ((m.z - rest.z) / (p.z - m.z)));
-			return string.Format(CultureInfo.InvariantCulture, "down {0} {1}", s.x, s.y);
-		}
 
 		[Fact]
 		public void G13_the_enemy_waits_walks_its_waypoints_with_taunts_throws_at_3_and_5_and_attacks_at_the_end()
@@ -54,11 +45,20 @@ namespace Tests
 		}
 
 		[Fact]
+		public void G13_a_bat_on_the_enemy_costs_it_health()
+		{
+			using Game game = Start("Legacy");
+			Arrive(game, 2);
+			game.Run("click UseBat", RoomTests.Down(Enemy.transform.position), "up", "wait 1.5");
+			Assert.True(Enemy.MyHealth < 100);
+		}
+
+		[Fact]
 		public void G13_a_head_shot_kills_the_enemy_its_death_counts_and_the_reset_button_starts_it_again()
 		{
 			using Game game = Start("Legacy");
 			Arrive(game, 2);
-			game.Run(Down(Enemy.transform.position + Vector3.up * 1.4f), "up", "wait 1.5");
+			game.Run(RoomTests.Down(Enemy.transform.position + Vector3.up * 1.4f), "up", "wait 1.5");
 			Assert.True(Enemy.Dead && Enemy.MyHealth <= 0 && !Enemy.GetComponent<SphereCollider>().enabled);
 			Assert.Equal(("death1", 1), (State, DrawLine.KilledEmeny));
 			Assert.True(Enemy.DeadParticle.isPlaying);

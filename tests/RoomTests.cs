@@ -90,7 +90,7 @@ namespace Tests
 			Assert.Equal((100L, 2), (UIScript.sc, Named("Ball1").GetComponent<BallThrow>().part20.particleCount));
 			Vector3 at = table.transform.position;
 			Shoot(game, at, 1.2f);
-			Assert.NotEqual(at, table.transform.position);
+			Assert.True(table.transform.position.z > at.z + 0.1f);
 			Assert.Equal((100L, 0), (UIScript.sc, Named("Ball2").GetComponent<BallThrow>().part20.particleCount));
 			Assert.Contains("UI Camera/Score: 000100", game.Run("texts"));
 		}

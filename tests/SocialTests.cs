@@ -71,7 +71,7 @@ namespace Tests
 		}
 
 		[Fact]
-		public void Friends_see_each_others_best_score_ranked_with_pictures_and_signing_out_shows_sign_in_again()
+		public void Friends_see_each_others_best_score_ranked_with_pictures_the_board_follows_an_upload_and_signing_out_clears_it()
 		{
 			string[] ids = Ids(2);
 			using (Start("Leaderboard", Facebook(ids[1], ids, "Cara Best", "Dan Low"), 300)) { }
@@ -82,8 +82,12 @@ namespace Tests
 				Assert.Contains(row, texts);
 			Assert.Equal(ids[1] + " picture", Session.Named("Leaderboard/ScoreGroup/Row2/profilePhoto", false).GetComponent<Renderer>().material.mainTexture.name);
 			Assert.False(Session.Named("LoginGroup", true).activeSelf);
+			GameOverLeaderBoardController.Instance.UploadScore(600);
+			Assert.Contains("Row1/Text_Score: 600", game.Run("wait 0.5", "click LeaderboardButton", "wait 1.5", "texts"));
 
-			game.Run("click LogOut", "wait 0.5");
+			string signedOut = game.Run("click LogOut", "wait 0.5", "texts");
+			Assert.DoesNotContain("Row1", signedOut);
+			Assert.DoesNotContain("Cara", signedOut);
 			Assert.True(Session.Named("LoginGroup", true).activeSelf);
 			Assert.False(Session.Named("LogOut", true).activeSelf);
 			Assert.False(FB.IsLoggedIn);

@@ -26,7 +26,7 @@ namespace Player
 			LeaderboardGroups(Vector3.zero);
 		}
 
-		/// <summary>IAPCreator with the sign-in group, five score rows, the user's name and the log-out button.</summary>
+		/// <summary>IAPCreator with the sign-in group, five score rows, the leaderboard button, the user's name and the log-out button.</summary>
 		public static IAPCreator LeaderboardGroups(Vector3 position)
 		{
 			IAPCreator creator = new GameObject("Leaderboard").AddComponent<IAPCreator>();
@@ -45,6 +45,7 @@ namespace Player
 				creator.scoreViewGrp.elementObject[i] = row;
 			}
 			creator.leaderboardbutton = Child(creator.gameObject, "LeaderboardButton", -3f);
+			Button(creator.leaderboardbutton, creator, "StartShowCorutine");
 			creator.leaderboardbutton.SetActive(false);
 			creator.username = Child(creator.gameObject, "UserName", 4f).AddComponent<TextMesh>();
 			creator.logOutButton = Child(creator.gameObject, "LogOut", -4f);

@@ -86,11 +86,17 @@ public sealed class FB
 	}
 
 	/// <summary>
-	/// Opens the feed dialog to share a link; callback gets the dialog's result.
+	/// Opens the feed dialog to share a link and prints the post; callback gets the dialog's result.
 	/// </summary>
 	public static void Feed(string toId, string link, string linkName, string linkCaption, string linkDescription, string picture, string mediaSource, string actionName, string actionLink, string reference, Dictionary<string, string[]> properties, FacebookDelegate callback)
 	{
-		Dialog(() => Account(UserId) == null ? new FBResult(null, "Not logged in") : NewId(), callback);
+		Dialog(() =>
+		{
+			if (Account(UserId) == null)
+				return new FBResult(null, "Not logged in");
+			Debug.Log("Facebook post: " + linkName + " / " + linkCaption);
+			return NewId();
+		}, callback);
 	}
 
 	/// <summary>

@@ -247,7 +247,8 @@ namespace UnityEngine
 					if (!dynamic && (!trigger || otherDynamic)) continue;
 					if ((a.c - b.c).magnitude > a.bound + b.bound + Skin || !Touch(a, b, out Vector3 n, out float depth)) continue;
 					if (now.Add(Key(a.col, b.col))) hits.Add((a, b, trigger));
-					if (trigger || depth <= 0f) continue;
+					if (trigger) continue;
+					depth = Mathf.Max(depth, 0f);
 					Vector3 va = rb.velocity;
 					if (otherDynamic)
 					{

@@ -112,7 +112,7 @@ namespace UnityEngine
 		/// <summary>Where the prefs file lives; a test points it at a folder of its own.</summary>
 		public static string persistentDataPath
 		{
-			get { return persistentPath ??= Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "CrazySlingshot"); }
+			get { return persistentPath ??= Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData, Environment.SpecialFolderOption.Create), "CrazySlingshot"); }
 			set { persistentPath = value; PlayerPrefs.Unload(); }
 		}
 		public static NetworkReachability internetReachability { get; set; } = NetworkReachability.ReachableViaLocalAreaNetwork;
