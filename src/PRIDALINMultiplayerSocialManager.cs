@@ -110,7 +110,7 @@ public class PRIDALINMultiplayerSocialManager : MonoBehaviour
 
 	public PRIDALINUserEnvelope Self { get; private set; }
 
-	public List<PRIDALINUserEnvelope> listOfFriends { get; private set; } = new List<PRIDALINUserEnvelope>();
+	public List<PRIDALINUserEnvelope> listOfFriends = new List<PRIDALINUserEnvelope>();
 
 	public string GameID { get; private set; }
 

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Runtime.CompilerServices;
 using Player;
 using UnityEngine;
 
@@ -12,6 +13,15 @@ namespace Tests
 	{
 		public readonly string DataPath = Path.Combine(Path.GetTempPath(), "slingshot-tests-" + Guid.NewGuid().ToString("N"));
 		public Session Session { get; set; }
+		/// <summary>The Facebook accounts file and the web service URL as the run began: a game sets them back when it ends.</summary>
+		static string accounts, url;
+
+		[ModuleInitializer]
+		internal static void KeepSettings()
+		{
+			accounts = FB.AccountsFile;
+			url = PRIDALINMultiplayerSocialManager.WebServiceURL;
+		}
 
 		public Game()
 		{
@@ -39,6 +49,8 @@ namespace Tests
 		public void Dispose()
 		{
 			Engine.Reset();
+			FB.AccountsFile = accounts;
+			PRIDALINMultiplayerSocialManager.WebServiceURL = url;
 			if (Directory.Exists(DataPath)) Directory.Delete(DataPath, true);
 		}
 	}

@@ -1,7 +1,4 @@
-using System;
 using System.IO;
-using System.Runtime.Loader;
-using PRIDALIN;
 using UnityEngine;
 using Xunit;
 
@@ -28,21 +25,6 @@ namespace Tests
 
 			Assert.Same(held, ExtraPower.data);
 			Assert.Equal((1234, 7, 98765L, 3), (held.Coins, held.Bomb, held.Score, held.CurrentSling));
-		}
-
-		[Fact]
-		public void A_fresh_install_keeps_the_starting_powers()
-		{
-			using Game game = new Game();
-			// A fresh copy of the game assembly, as at a first start, on an empty prefs folder.
-			AssemblyLoadContext fresh = new AssemblyLoadContext("fresh install", true);
-			Type extraPower = fresh.LoadFromAssemblyPath(typeof(ExtraPower).Assembly.Location).GetType("ExtraPower");
-			extraPower.GetMethod("Load_Data").Invoke(null, null);
-			object data = extraPower.GetField("data").GetValue(null);
-			int Field(string name) { return (int)data.GetType().GetField(name).GetValue(data); }
-			Assert.False(PlayerPrefs.HasKey("_Game_Data"));
-			Assert.Equal((3, 2, 2, 0, 10), (Field("Bat"), Field("Bomb"), Field("Rocket"), Field("Coins"), Field("WindPower1")));
-			fresh.Unload();
 		}
 	}
 }

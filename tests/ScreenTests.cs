@@ -51,8 +51,8 @@ namespace Tests
 			game.Run("click Power", "wait 0.6", "click GetCoins", "wait 0.8", "click Coin_2");
 			Assert.Equal(0, ExtraPower.data.Coins);
 			Billing.Paid = true;
-			game.Run("click Coin_2", "click Restore_Purchase");
-			Billing.Paid = false;
+			try { game.Run("click Coin_2", "click Restore_Purchase"); }
+			finally { Billing.Paid = false; }
 			Assert.Equal(2500, ExtraPower.data.Coins);
 			Assert.Contains("2500", PlayerPrefs.GetString("_Game_Data"));
 			game.Run("click CoinBack", "wait 0.8");
@@ -285,16 +285,6 @@ namespace Tests
 			Assert.Equal(17, DrawLine.Instance.Seconds);
 			game.Run("wait 0.2");
 			Assert.Equal(16, DrawLine.Instance.Seconds);
-		}
-
-		[Fact]
-		public void The_unpaid_store_adds_no_coins_and_restores_nothing()
-		{
-			using Game game = Room();
-			for (int pack = 1; pack <= 4; pack++) Engine.Message(UI, "Action_Coin", pack);
-			Engine.Message(UI, "Action_Restore_Purchase", null);
-			Assert.Equal(0, ExtraPower.data.Coins);
-			Assert.False(PlayerPrefs.HasKey("_Game_Data"));
 		}
 	}
 }

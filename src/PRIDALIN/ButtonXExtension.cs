@@ -14,6 +14,8 @@ namespace PRIDALIN
 	{
 		class PressState
 		{
+			public MonoBehaviour receiver;
+			public Camera cam;
 			public Collider pressed;
 			public int lastFrame = -1;
 		}
@@ -21,7 +23,7 @@ namespace PRIDALIN
 		/// <summary>
 		/// The collider pressed and not yet released, for each receiver and camera.
 		/// </summary>
-		static readonly Dictionary<(MonoBehaviour, Camera), PressState> states = new Dictionary<(MonoBehaviour, Camera), PressState>();
+		static List<PressState> states = new List<PressState>();
 
 		/// <summary>
 		/// A click is the pointer's button going down and then up over the same collider, seen
@@ -35,12 +37,14 @@ namespace PRIDALIN
 			if (receiver == null || cam == null)
 				return;
 
-			states.TryGetValue((receiver, cam), out PressState state);
+			PressState state = states.Find(s => s.receiver == receiver && s.cam == cam);
 			if (state == null)
 			{
 				ForgetDestroyed();
 				state = new PressState();
-				states[(receiver, cam)] = state;
+				state.receiver = receiver;
+				state.cam = cam;
+				states.Add(state);
 			}
 			if (state.lastFrame == Time.frameCount)
 				return;
@@ -63,12 +67,7 @@ namespace PRIDALIN
 		/// </summary>
 		static void ForgetDestroyed()
 		{
-			List<(MonoBehaviour, Camera)> gone = new List<(MonoBehaviour, Camera)>();
-			foreach ((MonoBehaviour, Camera) key in states.Keys)
-				if (key.Item1 == null || key.Item2 == null)
-					gone.Add(key);
-			foreach ((MonoBehaviour, Camera) key in gone)
-				states.Remove(key);
+			states.RemoveAll(s => s.receiver == null || s.cam == null);
 		}
 
 		static Collider ColliderUnderPointer(Camera cam)
