@@ -16,7 +16,7 @@ namespace Services
 		sealed class Host
 		{
 			internal string type, name, comment, ip;
-			internal int port, connected, limit;
+			internal int port;
 		}
 
 		readonly TcpListener listener;
@@ -58,7 +58,7 @@ namespace Services
 						byte kind = r.ReadByte();
 						if (kind == 1)
 						{
-							Host host = new Host { type = r.ReadString(), name = r.ReadString(), comment = r.ReadString(), ip = ip, port = r.ReadInt32(), connected = r.ReadInt32(), limit = r.ReadInt32() };
+							Host host = new Host { type = r.ReadString(), name = r.ReadString(), comment = r.ReadString(), ip = ip, port = r.ReadInt32() };
 							lock (hosts) hosts[guid] = host;
 						}
 						else if (kind == 2) lock (hosts) hosts.Remove(guid);
@@ -68,10 +68,9 @@ namespace Services
 							KeyValuePair<int, Host>[] list;
 							lock (hosts) list = hosts.Where(h => h.Value.type == type).OrderBy(h => h.Key).ToArray();
 							w.Write(list.Length);
-							foreach (var (id, h) in list)
+							foreach (var (_, h) in list)
 							{
-								w.Write(h.type); w.Write(h.name); w.Write(h.comment); w.Write(h.ip);
-								w.Write(h.port); w.Write(h.connected); w.Write(h.limit); w.Write(id.ToString());
+								w.Write(h.name); w.Write(h.comment); w.Write(h.ip); w.Write(h.port);
 							}
 							w.Flush();
 						}

@@ -1,7 +1,7 @@
 // Stands in for the game's web service: the SOAP requests PRIDALINRequestBuilder encodes, each
 // answered with its result as JSON inside <OpNameResult>, a failure as a SOAP fault. Users,
-// scores per game, groups and their members, user search, invite notifications and the server
-// data, kept in memory. The server data names the master server (MasterServer.cs).
+// scores per game, groups and their members, user search, invite notifications (counted, not
+// kept) and the server data, kept in memory. The server data names the master server (MasterServer.cs).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -14,7 +14,7 @@ using Newtonsoft.Json;
 
 namespace Services
 {
-	public sealed class WebService : IDisposable
+	public sealed class WebService
 	{
 		static readonly XNamespace soap = "http://schemas.xmlsoap.org/soap/envelope/";
 
@@ -31,7 +31,6 @@ namespace Services
 		readonly Dictionary<string, User> users = new Dictionary<string, User>();
 		readonly Dictionary<(string game, string user), string> scores = new Dictionary<(string, string), string>();
 		readonly List<Group> groups = new List<Group>();
-		readonly List<(string to, string from, string game)> notifications = new List<(string, string, string)>();
 
 		public string Url { get; private set; }
 		/// <summary>"host:port" of the master server, handed out in the server data.</summary>
@@ -40,7 +39,6 @@ namespace Services
 		public WebService(int port)
 		{
 			Url = "http://127.0.0.1:" + port + "/";
-			MasterServer = "127.0.0.1:" + port;
 			listener.Prefixes.Add(Url);
 		}
 
@@ -49,8 +47,6 @@ namespace Services
 			listener.Start();
 			Task.Run(Listen);
 		}
-
-		public void Dispose() { listener.Close(); }
 
 		async Task Listen()
 		{
@@ -119,10 +115,9 @@ namespace Services
 					return users.Values.Where(u => u.UserName.Contains(a["Query"], StringComparison.OrdinalIgnoreCase) || u.FullName.Contains(a["Query"], StringComparison.OrdinalIgnoreCase))
 						.Select(u => new { u.UserName, u.FullName });
 				case "SendInviteNotification":
-					// Kept for each recipient who has an account; the answer counts them.
+					// The answer counts the recipients who have an account; with any, the sender must have one too.
 					string[] to = a["To"].Split(',').Where(users.ContainsKey).ToArray();
-					foreach (string recipient in to)
-						notifications.Add((recipient, Find(a["UserName"]).UserName, a["GameID"]));
+					if (to.Length > 0) Find(a["UserName"]);
 					return new { Sent = to.Length };
 				default:
 					throw new InvalidOperationException("No method " + op);

@@ -1,5 +1,5 @@
 // Stand-in for the engine's audio, particles, animation and immediate-mode GUI: AudioSource
-// records what plays, ParticleSystem lives for its duration, Animator switches states and sends
+// makes no sound, ParticleSystem lives for its duration, Animator switches states and sends
 // its clips' animation events, AnimationCurve evaluates its keys, GUILayout records its texts.
 using System;
 using System.Collections.Generic;
@@ -15,34 +15,22 @@ namespace UnityEngine
 		public float length { get; set; } = 1f;
 	}
 
+	/// <summary>No sound is made, so playing and stopping keep nothing.</summary>
 	public class AudioSource : Behaviour
 	{
-		/// <summary>Stand-in's own: every clip this source has played, in order.</summary>
-		public readonly List<AudioClip> played = new List<AudioClip>();
-		float playedAt = float.NegativeInfinity;
 		public AudioClip clip { get; set; }
 		public float volume { get; set; } = 1f;
 		public bool loop { get; set; }
-		public bool isPlaying { get { return clip != null && (loop || Time.time - playedAt < clip.length); } }
-		public void Play()
-		{
-			if (clip == null) return;
-			played.Add(clip);
-			playedAt = Time.time;
-		}
-		public void Stop() { playedAt = float.NegativeInfinity; }
+		public void Play() { }
+		public void Stop() { }
 		public void Pause() { Stop(); }
 		public void PlayOneShot(AudioClip oneShot) { PlayOneShot(oneShot, 1f); }
-		public void PlayOneShot(AudioClip oneShot, float volumeScale)
-		{
-			if (oneShot != null) played.Add(oneShot);
-		}
+		public void PlayOneShot(AudioClip oneShot, float volumeScale) { }
 	}
 
 	public class AudioListener : Behaviour
 	{
 		public static float volume { get; set; } = 1f;
-		public static bool pause { get; set; }
 	}
 
 	public class ParticleSystem : Component
@@ -71,7 +59,6 @@ namespace UnityEngine
 		{
 			for (int i = 0; i < count; i++) emitted.Add(Time.time);
 		}
-		public bool IsAlive() { return IsAlive(true); }
 		/// <summary>Playing within its duration (or looping), or with emitted particles still living.</summary>
 		public bool IsAlive(bool withChildren)
 		{
@@ -99,7 +86,6 @@ namespace UnityEngine
 	{
 		public Keyframe[] keys;
 		public AnimationCurve(params Keyframe[] keys) { this.keys = keys ?? new Keyframe[0]; }
-		public int length { get { return keys.Length; } }
 		public static AnimationCurve Linear(float timeStart, float valueStart, float timeEnd, float valueEnd)
 		{
 			float slope = (valueEnd - valueStart) / (timeEnd - timeStart);
@@ -150,7 +136,6 @@ namespace UnityEngine
 		string state;
 		float stateTime;
 		public RuntimeAnimatorController runtimeAnimatorController { get; set; }
-		public float speed { get; set; } = 1f;
 		public bool applyRootMotion { get; set; }
 		/// <summary>No recorded playback runs here, so stopping one leaves the state as it is.</summary>
 		public void StopPlayback() { }
@@ -177,7 +162,7 @@ namespace UnityEngine
 			string current = CurrentState;
 			AnimationClip clip = Clip(current);
 			if (clip == null) return;
-			float from = stateTime, to = stateTime + Time.deltaTime * speed;
+			float from = stateTime, to = stateTime + Time.deltaTime;
 			stateTime = to;
 			if (applyRootMotion) transform.position += transform.rotation * clip.rootMotion * (to - from);
 			foreach (AnimationEvent e in clip.events)

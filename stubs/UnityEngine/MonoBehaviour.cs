@@ -12,7 +12,6 @@ namespace UnityEngine
 		public WaitForSeconds(float seconds) { this.seconds = seconds; }
 	}
 	public sealed class WaitForEndOfFrame : YieldInstruction { }
-	public sealed class WaitForFixedUpdate : YieldInstruction { }
 
 	public sealed class Coroutine : YieldInstruction
 	{
@@ -59,17 +58,6 @@ namespace UnityEngine
 			foreach (Coroutine c in coroutines.ToArray())
 				if (c.methodName == methodName) { c.done = true; coroutines.Remove(c); }
 		}
-		public void StopCoroutine(IEnumerator routine)
-		{
-			foreach (Coroutine c in coroutines.ToArray())
-				if (c.stack.Contains(routine)) { c.done = true; coroutines.Remove(c); }
-		}
-		public void StopCoroutine(Coroutine routine)
-		{
-			if (routine == null) return;
-			routine.done = true;
-			coroutines.Remove(routine);
-		}
 		public void StopAllCoroutines()
 		{
 			foreach (Coroutine c in coroutines) c.done = true;
@@ -83,7 +71,6 @@ namespace UnityEngine
 		}
 		public void CancelInvoke() { invocations.Clear(); }
 		public void CancelInvoke(string methodName) { invocations.RemoveAll(i => i.method == methodName); }
-		public bool IsInvoking() { return invocations.Count > 0; }
 		public bool IsInvoking(string methodName) { return invocations.Exists(i => i.method == methodName); }
 
 		public static void print(object message) { Debug.Log(message); }

@@ -36,8 +36,6 @@ namespace UnityEngine
 		public override string ToString() { return index.ToString(); }
 		public override bool Equals(object other) { return other is NetworkPlayer p && p.index == index; }
 		public override int GetHashCode() { return index; }
-		public static bool operator ==(NetworkPlayer a, NetworkPlayer b) { return a.index == b.index; }
-		public static bool operator !=(NetworkPlayer a, NetworkPlayer b) { return a.index != b.index; }
 	}
 
 	/// <summary>No state is synchronised, so no stream or message info is ever made.</summary>
@@ -46,21 +44,16 @@ namespace UnityEngine
 
 	public class HostData
 	{
-		public string gameType;
 		public string gameName;
-		public int connectedPlayers;
-		public int playerLimit;
 		public string[] ip;
 		public int port;
 		public string comment;
-		public string guid;
 	}
 
 	public class NetworkView : Behaviour
 	{
 		/// <summary>Calls the [RPC] methods of that name on this view's object on the peers the mode names; views match by object name.</summary>
-		public void RPC(string name, RPCMode mode, params object[] args) { Network.Call(this, name, (int)mode, -1, args); }
-		public void RPC(string name, NetworkPlayer target, params object[] args) { Network.Call(this, name, -1, target.index, args); }
+		public void RPC(string name, RPCMode mode, params object[] args) { Network.Call(this, name, (int)mode, args); }
 	}
 
 	/// <summary>A TCP connection to another peer or to the master server.</summary>
@@ -119,7 +112,7 @@ namespace UnityEngine
 		sealed class RpcCall
 		{
 			internal string view, method;
-			internal int mode, target;
+			internal int mode;
 			internal object[] args;
 		}
 
@@ -145,7 +138,6 @@ namespace UnityEngine
 		public static bool isServer { get { return peer == NetworkPeerType.Server; } }
 		public static bool isClient { get { return peer == NetworkPeerType.Client; } }
 		public static NetworkPeerType peerType { get { return peer; } }
-		internal static int maxPlayers { get { return maxConnections; } }
 
 		/// <summary>No encryption over loopback, so there is nothing to set up.</summary>
 		public static void InitializeSecurity() { }
@@ -252,7 +244,6 @@ namespace UnityEngine
 			foreach (RpcCall call in buffered) link.Send(Encode(call));
 			Listen(link, g);
 			SendAll("OnPlayerConnected", link.player);
-			MasterServer.Update();
 		}
 
 		static void Listen(Link link, int g)
@@ -290,22 +281,21 @@ namespace UnityEngine
 			{
 				link.client.Dispose();
 				SendAll("OnPlayerDisconnected", link.player);
-				MasterServer.Update();
 			}
 		}
 
-		internal static void Call(NetworkView view, string name, int mode, int target, object[] args)
+		internal static void Call(NetworkView view, string name, int mode, object[] args)
 		{
 			if (peer != NetworkPeerType.Server && peer != NetworkPeerType.Client)
 			{
 				Debug.LogError("Can't send RPC function since no connection was started");
 				return;
 			}
-			RpcCall call = new RpcCall { view = view.gameObject.name, method = name, mode = mode, target = target, args = args ?? new object[0] };
+			RpcCall call = new RpcCall { view = view.gameObject.name, method = name, mode = mode, args = args ?? new object[0] };
 			byte[] bytes = Encode(call);
 			if (peer == NetworkPeerType.Server) { Route(call, null); return; }
-			if (target >= 0 ? target == me.index : mode == (int)RPCMode.All || mode == (int)RPCMode.AllBuffered) Execute(call);
-			if (target != me.index) links[0].Send(bytes);
+			if (mode == (int)RPCMode.All || mode == (int)RPCMode.AllBuffered) Execute(call);
+			links[0].Send(bytes);
 		}
 
 		/// <summary>On the server: relays a call to the clients it is for, keeps buffered ones, runs it here if it is for the server.</summary>
@@ -315,8 +305,8 @@ namespace UnityEngine
 			if (mode == RPCMode.OthersBuffered || mode == RPCMode.AllBuffered) buffered.Add(call);
 			byte[] bytes = Encode(call);
 			foreach (Link l in links.ToArray())
-				if (l != from && (call.target >= 0 ? l.player.index == call.target : mode != RPCMode.Server)) l.Send(bytes);
-			if (call.target >= 0 ? call.target == 0 : from != null || mode != RPCMode.Others && mode != RPCMode.OthersBuffered) Execute(call);
+				if (l != from && mode != RPCMode.Server) l.Send(bytes);
+			if (from != null || mode != RPCMode.Others && mode != RPCMode.OthersBuffered) Execute(call);
 		}
 
 		static void Execute(RpcCall call)
@@ -344,7 +334,6 @@ namespace UnityEngine
 				w.Write(call.view);
 				w.Write(call.method);
 				w.Write(call.mode);
-				w.Write(call.target);
 				w.Write(call.args.Length);
 				foreach (object a in call.args)
 				{
@@ -359,7 +348,7 @@ namespace UnityEngine
 
 		static RpcCall Decode(BinaryReader r)
 		{
-			RpcCall call = new RpcCall { view = r.ReadString(), method = r.ReadString(), mode = r.ReadInt32(), target = r.ReadInt32() };
+			RpcCall call = new RpcCall { view = r.ReadString(), method = r.ReadString(), mode = r.ReadInt32() };
 			call.args = new object[r.ReadInt32()];
 			for (int i = 0; i < call.args.Length; i++)
 			{
@@ -379,7 +368,7 @@ namespace UnityEngine
 		static Link link;
 		static string linkedTo;
 		static HostData[] hosts = new HostData[0];
-		static (string type, string name, string comment)? registered;
+		static bool registered;
 		internal static int pending;
 
 		/// <summary>The replies are handled on the frame loop by Network's hook.</summary>
@@ -395,29 +384,20 @@ namespace UnityEngine
 				Debug.LogError("It's not possible to register a host until it is running as a server.");
 				return;
 			}
-			registered = (gameTypeName, gameName, comment);
-			Update();
-		}
-		/// <summary>Registers again, with the players connected now.</summary>
-		internal static void Update()
-		{
-			if (registered == null) return;
-			var (type, name, comment) = registered.Value;
+			registered = true;
 			Send(w =>
 			{
 				w.Write((byte)1);
-				w.Write(type ?? "");
-				w.Write(name ?? "");
+				w.Write(gameTypeName ?? "");
+				w.Write(gameName ?? "");
 				w.Write(comment ?? "");
 				w.Write(Network.player.port);
-				w.Write(Network.connections.Length + 1);
-				w.Write(Network.maxPlayers + 1);
 			});
 		}
 		public static void UnregisterHost()
 		{
-			if (registered == null) return;
-			registered = null;
+			if (!registered) return;
+			registered = false;
 			Send(w => w.Write((byte)2));
 		}
 		public static void RequestHostList(string gameTypeName)
@@ -449,8 +429,7 @@ namespace UnityEngine
 					for (int i = 0; i < list.Length; i++)
 						list[i] = new HostData
 						{
-							gameType = r.ReadString(), gameName = r.ReadString(), comment = r.ReadString(), ip = new[] { r.ReadString() },
-							port = r.ReadInt32(), connectedPlayers = r.ReadInt32(), playerLimit = r.ReadInt32(), guid = r.ReadString()
+							gameName = r.ReadString(), comment = r.ReadString(), ip = new[] { r.ReadString() }, port = r.ReadInt32()
 						};
 					Network.Post(-1, () => { if (link == opened) { hosts = list; pending = Math.Max(0, pending - 1); } });
 				}, reason => Network.Post(-1, () => { if (link == opened) { link = null; pending = 0; } }));

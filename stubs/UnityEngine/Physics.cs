@@ -29,7 +29,6 @@ namespace UnityEngine
 			}
 		}
 		public Vector3 position { get { return transform.position; } set { transform.position = value; } }
-		public Quaternion rotation { get { return transform.rotation; } set { transform.rotation = value; } }
 		/// <summary>The change of velocity lands at the next fixed step; a kinematic body takes none.</summary>
 		public void AddForce(Vector3 force)
 		{

@@ -43,7 +43,6 @@ namespace UnityEngine
 				for (int x = 0; x < (int)source.width && destX + x < width; x++)
 					pixels[(destY + y) * width + destX + x] = new Color(0f, 0f, 0f, 1f);
 		}
-		public void ReadPixels(Rect source, int destX, int destY, bool recalculateMipMaps) { ReadPixels(source, destX, destY); }
 		public void Apply() { }
 		public byte[] EncodeToPNG()
 		{
@@ -97,7 +96,6 @@ namespace UnityEngine
 
 	public class Material : Object
 	{
-		readonly Dictionary<string, float> floats = new Dictionary<string, float>();
 		readonly Dictionary<string, Texture> textures = new Dictionary<string, Texture>();
 		public Shader shader { get; set; }
 		public Texture mainTexture { get { return GetTexture("_MainTex"); } set { SetTexture("_MainTex", value); } }
@@ -106,11 +104,10 @@ namespace UnityEngine
 		{
 			shader = source.shader;
 			name = source.name;
-			foreach (var kv in source.floats) floats[kv.Key] = kv.Value;
 			foreach (var kv in source.textures) textures[kv.Key] = kv.Value;
 		}
-		public void SetFloat(string property, float value) { floats[property] = value; }
-		public float GetFloat(string property) { floats.TryGetValue(property, out float v); return v; }
+		/// <summary>Nothing is drawn, so float properties are not kept.</summary>
+		public void SetFloat(string property, float value) { }
 		public void SetTexture(string property, Texture texture) { textures[property] = texture; }
 		public Texture GetTexture(string property) { textures.TryGetValue(property, out Texture t); return t; }
 	}
