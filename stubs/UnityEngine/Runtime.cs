@@ -179,8 +179,7 @@ namespace UnityEngine
 						foreach (var kv in JsonConvert.DeserializeObject<Dictionary<string, Newtonsoft.Json.Linq.JToken>>(File.ReadAllText(FilePath)))
 						{
 							var v = kv.Value;
-							values[kv.Key] = v.Type == Newtonsoft.Json.Linq.JTokenType.Integer ? (object)v.ToObject<int>()
-								: v.Type == Newtonsoft.Json.Linq.JTokenType.Float ? (object)v.ToObject<float>() : v.ToObject<string>();
+							values[kv.Key] = v.Type == Newtonsoft.Json.Linq.JTokenType.Integer ? (object)v.ToObject<int>() : v.ToObject<string>();
 						}
 				}
 				return values;
@@ -212,7 +211,7 @@ namespace UnityEngine
 	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
 	public sealed class RequireComponent : Attribute
 	{
-		public Type m_Type0, m_Type1, m_Type2;
+		public Type m_Type0;
 		public RequireComponent(Type requiredComponent) { m_Type0 = requiredComponent; }
 	}
 }
