@@ -695,9 +695,9 @@ public class AI1Level : MonoBehaviour
 		this.DeadParticle.Play();
 	}
 	/// <summary>
-	/// Restores colliders, equipment and health, then reruns Start, which re-reads the paths and
-	/// schedules Startlate and MeLateStart again. herePos, reach and the static Attacked are not
-	/// reset here.
+	/// Restores colliders, equipment, health, the first waypoint and movement, then reruns Start,
+	/// which re-reads the paths and schedules Startlate and MeLateStart again. The static Attacked is
+	/// not reset here.
 	/// </summary>
 	public void ResetMe()
 	{
@@ -769,6 +769,9 @@ public class AI1Level : MonoBehaviour
 		}
 		this.Dead = false;
 		this.MeStarted = false;
+		this.herePos = 1;
+		this.reach = false;
+		this.StopMe = false;
 		this.Start();
 	}
 	private void MeAttacked()

@@ -120,7 +120,7 @@ public class BallThrow : MonoBehaviour
 	private void MeBacktopool()
 	{
 		this.Played = false;
-		CreateBall.Instance.AddToBack();
+		CreateBall.Instance.AddToBack(base.gameObject);
 		base.transform.position = DrawLine.Instance.BallDefaultpos;
 		base.transform.gameObject.SetActive(false);
 	}

@@ -207,9 +207,8 @@ public class CreateBall : MonoBehaviour {
 		}
 	}
 
-	public void AddToBack () {
-		if(InuseList.Count > 0){
-			GameObject g = InuseList[0];
+	public void AddToBack (GameObject g) {
+		if(InuseList.Contains(g)){
 			g.transform.localPosition = MainBall.transform.localPosition;
 			g.GetComponent<Rigidbody>().isKinematic = false;
 			g.GetComponent<Rigidbody>().velocity = Vector3.zero;

@@ -19,14 +19,14 @@ public class Door : MonoBehaviour {
 	}
 
 	public void CloseDoor () {
-		MeOpen = false;
 		Animation2D.DoAnimate( MyDoor     , AngleToRotateClose, Animation2D.AnimationMode.LocalEulerAngles, false,Dealy, ac ,SpeedClose ,new Vector3(0,1,0));
-		// Clears the door's animations after Dealy + SpeedOpen + 0.5 seconds, e.g. 1 second with
+		// Clears the door's animations after Dealy + SpeedClose + 0.5 seconds, e.g. 1 second with
 		// the defaults.
-		Invoke("StopDoorAnimation",Dealy+SpeedOpen+0.5f);
+		Invoke("StopDoorAnimation",Dealy+SpeedClose+0.5f);
 
 	}
 	void StopDoorAnimation(){
+		MeOpen = false;
 		Animation2D.StopAndRemoveAllAnimations (MyDoor);
 		Animation2D.StopAndRemoveAllAnimations (MyDoor);
 	}

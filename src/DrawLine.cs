@@ -267,16 +267,15 @@ public class DrawLine : MonoBehaviour
                 SlhingPicker[SlingNo].localEulerAngles = Shling[SlingNo].localEulerAngles + new Vector3(0, 180, 0);
 
                 // The aim runs from the middle of the sling away from the pulled ball, which is
-                // the direction the shot is fired in. If the ray hits nothing, Hitinfo keeps its
-                // last value.
+                // the direction the shot is fired in. If the ray hits nothing, the marker and the
+                // dummies keep their last aim.
                 if (Physics.Raycast(HitStartObject.position, (MiddlePosition[SlingNo].position - Ball.position) ,out Hitinfo))
                 {
-               
-                }
-                TargetPosition.position = Hitinfo.point;
+                    TargetPosition.position = Hitinfo.point;
 
-                DummyRocket.transform.LookAt(Hitinfo.point);
-                Dummybat.transform.LookAt(Hitinfo.point);
+                    DummyRocket.transform.LookAt(Hitinfo.point);
+                    Dummybat.transform.LookAt(Hitinfo.point);
+                }
              
 
             }
@@ -549,6 +548,8 @@ public class DrawLine : MonoBehaviour
         Ball.gameObject.SetActive(false);
         Shlinghandle[SlingNo].SetActive(false);
         ShlingHand.SetActive(false);
+        // An aim in progress is dropped, so the release during the attack cannot fire a shot.
+        TouchStart = false;
 
         ShakeMe();
 

@@ -125,10 +125,8 @@ public class GameDemo : MonoBehaviour {
 			{
 				Vector2 mousePos = InputX.mousePosition;
 				
-				//Convert Position to WorldPixels
-				Vector3 worldPos = Camera.main.ScreenToWorldPoint(mousePos);
-				// The z value is fixed after conversion, so only screen x and y follow the
-				// pointer.
+				//Convert Position to WorldPixels, at the depth of z = 20 in front of the camera
+				Vector3 worldPos = Camera.main.ScreenToWorldPoint(new Vector3(mousePos.x, mousePos.y, 20 - Camera.main.transform.position.z));
 				worldPos.z = 20; //Bring that near Our OBject
 				
 				myObj.position = worldPos;

@@ -185,8 +185,9 @@ public class GameOverLeaderBoardController : MonoBehaviour
 				ShowScores ();
                 ExtraPower.Load_Data();
                 // The server's best score and the saved one are merged: a higher server value is
-                // saved locally, otherwise the local best is uploaded.
-                int current_score = int.Parse(PRIDALINMultiplayerSocialManager.Instance.Self.Score);
+                // saved locally, otherwise the local best is uploaded. No server score counts as 0.
+                int current_score = 0;
+                int.TryParse(PRIDALINMultiplayerSocialManager.Instance.Self.Score, out current_score);
                 if ( current_score > ExtraPower.data.Score)
                 {
                     ExtraPower.data.Score = current_score;

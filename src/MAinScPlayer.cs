@@ -30,6 +30,7 @@ public class MAinScPlayer : MonoBehaviour
 		// Footsteps are muted during the throw; nothing shown here sets this back to true.
 		footsound = false;
 		GameObject shoe =  (GameObject)Instantiate(Shoes, Shoes.transform.position, Quaternion.identity);
+		shoe.SetActive(true);
 		// Position moves over 0.4 s while rotation takes only 0.2 s, so the shoe is turned early
 		// in its flight.
 		PRIDALIN.Animation2D.DoAnimate ( shoe.transform,
@@ -53,8 +54,7 @@ public class MAinScPlayer : MonoBehaviour
 		GetComponent<AudioSource>().PlayOneShot(ShoesThrow);
 		// Hit sound and reaction are timed to match the 0.2 s rotation.
 		Invoke("NormalAnimation2",0.2f);
-		// The template shoe is hidden after cloning, so later throws still clone from it while it
-		// is inactive.
+		// The template shoe is hidden after cloning; each clone is shown, so later throws still fly.
 		Shoes.SetActive(false);
 	}
 

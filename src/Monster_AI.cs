@@ -150,7 +150,8 @@ public class Monster_AI : MonoBehaviour
 			}
 		}
 		// The extra 2.5 s comes on top of the per-enemy delay before walking starts.
-		Invoke("Late_MeStart", StartWaitTime+2.5f);
+		StartWaitTime+=2.5f;
+		Invoke("Late_MeStart", StartWaitTime);
 		StartCoroutine("WaitStart");
 	}
 	void Late_MeStart()
@@ -197,10 +198,13 @@ public class Monster_AI : MonoBehaviour
 	}
 	IEnumerator WaitStart()
 	{
-		// Subtracts the current game time from the remaining delay, which ResumeMe later reuses as
-		// the Invoke delay.
-		StartWaitTime-=Time.time;
-		yield return 0;
+		// Counts the remaining delay down each frame; PauseMe stops the count and ResumeMe reuses
+		// what is left as the Invoke delay.
+		while(true)
+		{
+			StartWaitTime-=Time.deltaTime;
+			yield return 0;
+		}
 	}
 	void OnDisable()
 	{
@@ -555,6 +559,7 @@ public class Monster_AI : MonoBehaviour
 		if(!MeStarted)
 		{
 			Invoke("Late_MeStart",StartWaitTime);
+			StartCoroutine("WaitStart");
 		}
 	}
 	public void StairComplated()

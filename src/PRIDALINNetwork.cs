@@ -526,9 +526,11 @@ public class PRIDALINNetwork : MonoBehaviour
                 // The match ignores case: "Bob" matches an invite addressed to "bob".
                 if (reqEnvelop.isRequestedMe(this.playerLoginID))
                 {
-                    nowImPlayingDontDisturbMe = true;
                     Disconnect();
                     yield return new WaitForSeconds(0.5f);
+                    // Set after the teardown, which clears it, so polling stays off until the
+                    // request is answered.
+                    nowImPlayingDontDisturbMe = true;
                     PlayerHost plrHost = reqEnvelop.ToPlayerHost();
                     plrHost.hostData = currHostData;
                     if (onReceivedGameRequest != null)
@@ -594,7 +596,7 @@ public class PRIDALINNetwork : MonoBehaviour
 
         nowImPlayingDontDisturbMe = true;
         Network.InitializeSecurity();
-        Network.InitializeServer(maximumPlayers, UnityEngine.Random.Range(20000, 60000), true);
+        Network.InitializeServer(requestedMaximumPlayers, UnityEngine.Random.Range(20000, 60000), true);
         // The matchmaking comment has an empty recipient field: "<id>%matchmaking%%<extra>".
         // Parsed, its extra is at index 3 and its recipient list is a single empty string.
         MasterServer.RegisterHost(gameID, playerLoginID, playerLoginID + "%matchmaking%%" + encodeExtraData);

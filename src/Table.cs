@@ -19,10 +19,12 @@ public class Table : MonoBehaviour {
             SaveMyPos();
             Saveme = false;
         }
-        // Runs on every gizmo redraw, so MyPos and MyRot always track the current transform in the
-        // editor. After SaveMyPos they are overwritten by later movement.
-        MyPos = transform.position;
-        MyRot = transform.eulerAngles;
+        // Until a pose is saved, MyPos and MyRot track the current transform in the editor.
+        if(Pos.Count == 0)
+        {
+            MyPos = transform.position;
+            MyRot = transform.eulerAngles;
+        }
 
         if(ResetMe)
         {

@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using com.telmelio.wpnmanager;
 using Player;
 using PRIDALIN;
@@ -56,6 +57,15 @@ namespace Tests
 			Assert.Equal(1, Application.loadedLevel);
 			Assert.True(PRIDALINPromotion.Instance);
 			Assert.Equal(1, PRIDALINPromotion.Instance.gameStarts);
+		}
+
+		[Fact]
+		public void The_menu_zombie_throws_its_shoe_at_the_screen_each_time()
+		{
+			game.Start("1").Run("wait 2");
+			Session.Named("MAinScPlayer", false).GetComponent<MAinScPlayer>().ThrowAniamtion();
+			game.Run("wait 0.5");
+			Assert.Equal(2, Engine.SceneObjects().Count(g => g.name == "Shoe(Clone)" && g.activeSelf && g.transform.position == new Vector3(0f, 0f, -8f)));
 		}
 
 		[Fact]

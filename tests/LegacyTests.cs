@@ -88,6 +88,8 @@ namespace Tests
 			Assert.True(Enemy.Dead);
 			Assert.Equal((0, 1), (Enemy.MyHealth, DrawLine.KilledEmeny));
 			Assert.False(AI1Level.Attacked);
+			game.Run("click ResetEnemy", "wait 6");
+			Assert.True(Enemy.transform.position.z < 33f);
 		}
 
 		[Fact]
@@ -122,6 +124,8 @@ namespace Tests
 			legacy.Run("set Top Transform localPosition (1,1,1)", "set DeskTable Table Saveme true", "frames 1");
 			legacy.Run("set Top Transform localPosition (0,3,0)", "set DeskTable Table ResetMe true", "frames 1");
 			Assert.Contains("DeskTable/Top active at (-2.0, 1.0, 28.0)", legacy.Run("find Top"));
+			legacy.Run("set DeskTable Transform localPosition (0,0,5)", "set DeskTable Table ResetMe true", "frames 1");
+			Assert.Contains("DeskTable active at (-3.0, 0.0, 27.0)", legacy.Run("find DeskTable"));
 		}
 
 		[Fact]
@@ -143,6 +147,8 @@ namespace Tests
 				Assert.Contains("_Child active at (193.5, 7.0, 9.0) turned (0.0, 0.0, 0.0) scale (2.0, 1.0, 1.0)", game.Run("find Shock/_Child"));
 				BoxCollider box = Session.Named("Shock", false).GetComponent<BoxCollider>();
 				Assert.Equal((new Vector3(1f, 0f, 0f), new Vector3(2f, 1f, 0.01f)), (box.center, box.size));
+				game.Run("set Shock ButtonDX verticalAnchor Down", "frames 1");
+				Assert.Equal(new Vector3(1f, 0.5f, 0f), box.center);
 
 				game.Run("set Predict EditorPridict Calculate true", "set Predict EditorPridict setTime true", "frames 1");
 				EditorPridict p = Session.Named("Predict", false).GetComponent<EditorPridict>();

@@ -95,12 +95,26 @@ namespace Tests
 			Assert.Contains("Game Started with 1 Players", peer.Output);
 
 			peer.Type("down 100 100", "move 1100 600", "wait 0.5", "up");
-			Until(game, peer, g => game.Run("find player2").Contains("at (6.4, 3.3, 20.0)"));
+			Until(game, peer, g => game.Run("find player2").Contains("at (22.1, 11.5, 20.0)"));
 
 			gui = game.Run("key C", "wait 6", "gui");
 			Until(game, peer, g => peer.Output.Contains("Player Disconnected :127.0.0.1"));
 			Assert.Single(Regex.Matches(gui, "Got Request From"));
 			Assert.Equal(NetworkPeerType.Disconnected, Network.peerType);
+		}
+
+		[Fact]
+		public void A_request_not_yet_answered_is_raised_once()
+		{
+			using Game game = Start("NetworkTest");
+			game.Run("set NetworkTest TestNetworkCaller loginId alice", "frames 1");
+			int requests = 0;
+			PRIDALINNetwork.Instance.onReceivedGameRequest = host => requests++;
+			using Peer peer = new Peer("NetworkInvite");
+			peer.Type("set NetworkTest TestNetworkCaller friendLoginId alice", "wait 0.5", "key I");
+			Until(game, peer, g => requests > 0);
+			game.Run("wait 10");
+			Assert.Equal(1, requests);
 		}
 
 		[Fact]
@@ -201,7 +215,14 @@ namespace Tests
 			Assert.True(net.SendRequestToPlay(2, new[] { "a" }, ""));
 			Assert.False(net.StartMatchMaker(1, 4, ""));
 			Assert.False(net.StartMatchMaker(3, 2, ""));
+			// With no master server the matchmaking host waits for players: a second one is one too many.
+			MasterServer.port = 0;
+			MasterServer.ClearHostList();
 			Assert.True(net.StartMatchMaker(2, 2, ""));
+			Engine.Run(0.5f);
+			using TcpClient first = new TcpClient("127.0.0.1", Network.player.port), second = new TcpClient("127.0.0.1", Network.player.port);
+			Engine.Run(0.5f);
+			Assert.Single(Network.connections);
 		}
 
 		[Fact]

@@ -72,6 +72,10 @@ namespace Tests
 			Assert.False(dl.TargetPosition.gameObject.activeSelf);
 			game.Run("wait 1");
 			Assert.Equal(0f, ball.transform.position.y, 0.2f);
+
+			// A later shot that lands first goes back to the pool, and the earlier one stays in use.
+			game.Run("wait 1.5", Down(new Vector3(0f, 8f, 34f)), "up", "frames 2", Down(new Vector3(1f, 0f, 6f)), "up", "wait 2.1");
+			Assert.Equal(new[] { Named("Ball1") }, CreateBall.Instance.InuseList);
 		}
 
 		[Fact]
@@ -121,11 +125,12 @@ namespace Tests
 		public void G4_zombies_open_the_doors_and_room_3_s_stair_zombie_joins_its_path_below()
 		{
 			using Game game = Room("4");
-			game.Run("wait 3.5");
+			game.Run("set Door1 Door SpeedClose 2", "wait 3.5");
 			Assert.Contains("turned (0.0, 90.0, 0.0)", game.Run("find Door1/Leaf"));
 			Assert.Contains("turned (0.0, 0.0, 0.0)", game.Run("find Door2/Leaf"));
 			GameObject stair = Zombie(2);
 			game.Run("wait 3");
+			Assert.Contains("turned (0.0, 0.0, 0.0)", game.Run("find Door1/Leaf"));
 			Assert.True(stair.transform.position.y > 5f && stair.transform.position.z > 27f);
 			game.Run("wait 6");
 			Monster_AI ai = stair.GetComponent<Monster_AI>();

@@ -70,7 +70,11 @@ namespace Tests
 			using Game game = Room();
 			ExtraPower.data.Score = 500;
 			UIScript.sc = 700;
+			game.Run("wait 4", RoomTests.Down(new Vector3(0f, 0f, 12f)));
+			ZombiesManagment.Instance.Zombie2[0].GetComponent<Monster_AI>().time = 1.5f;
 			Caught(game);
+			game.Run("up", "frames 2");
+			Assert.Empty(CreateBall.Instance.InuseList);
 			string texts = game.Run("wait 5", "texts");
 			Assert.Contains("CaughtPopup/MyScore: 700", texts);
 			Assert.Contains("CaughtPopup/HighScore: 700", texts);
@@ -124,6 +128,17 @@ namespace Tests
 			game.Run("click Stop", "wait 1");
 			Assert.True(ai.time > at && !DrawLine.Pause);
 			Assert.Contains("Sling/Ball active", game.Run("find Ball"));
+		}
+
+		[Fact]
+		public void G9_a_pause_before_a_zombie_s_delayed_start_keeps_the_time_left()
+		{
+			using Game game = Room();
+			game.Run("wait 4", "click Stop", "wait 3", "click Stop", "wait 0.3");
+			Monster_AI ai = ZombiesManagment.Instance.Zombie2[1].GetComponent<Monster_AI>();
+			Assert.NotEqual("walk with shield1", ai.CurrentAnimationClip);
+			game.Run("wait 0.5");
+			Assert.Equal("walk with shield1", ai.CurrentAnimationClip);
 		}
 
 		[Fact]
@@ -232,6 +247,9 @@ namespace Tests
 			game.Run("wait 1", "click SignIn", "wait 4", "click Play", "wait 1");
 			Caught(game);
 			Assert.Contains("Hud(Clone)/StatusText: Done", game.Run("wait 5", "click FbShare", "texts"));
+			PRIDALIN.PRIDALINHud.Instance.ShowProcessingHud("Sharing");
+			game.Run("wait 3.5");
+			Assert.True(PRIDALIN.PRIDALINHud.Instance.gameObject.activeSelf && !InputX.enabled);
 		}
 
 		[Fact]

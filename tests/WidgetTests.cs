@@ -92,6 +92,9 @@ namespace Tests
 			Assert.InRange(all.localPosition.x, End, -6.5f);
 			game.Run("wait 2.5");
 			Assert.Equal(Start, all.localPosition.x, 2);
+
+			game.Run("set ScrollView PRIDALINScrollView currentScrollViewType BOX", "set ScrollView PRIDALINScrollView endOfScrollX 3", "click ToEnd", "wait 2");
+			Assert.Equal(3f, all.localPosition.y, 2);
 		}
 
 		[Fact]

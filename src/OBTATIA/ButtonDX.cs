@@ -175,7 +175,7 @@ namespace OBTATIA
 					ChildX.transform.localPosition = r;
 										
 					BoxCollider col=GetComponent<BoxCollider>();
-					col.center = new Vector3((int)_horizontalAnchor* 0.5f ,(int)_verticalAnchor * 0.5f,0);
+					col.center = new Vector3((int)_horizontalAnchor*IdealScale.x* 0.5f ,(int)_verticalAnchor * 0.5f,0);
 					col.size =new Vector3(IdealScale.x,IdealScale.y,0.01f);
 					Target.LocalPosition = col.center;
 				}

@@ -102,6 +102,7 @@ namespace PRIDALIN {
 
         public void ShowProcessingHud(string processingText) {
             gameObject.SetActive(true);
+            CancelInvoke("HideSelf");
             // Resets any rotation left from an earlier spin so each show starts upright.
             RevertProcessingLoader();
             isProcessing = true;
@@ -120,8 +121,9 @@ namespace PRIDALIN {
             InputX.enabled = false;
             StatusImg.sharedMaterial.shader = AlphaFromG;
             StatusTextMesh.text = successText.TranslateIfAvailable();
-            // A HideSelf call already scheduled is not cancelled here. A new message shown within
-            // three seconds of an earlier one can be hidden early by that earlier call.
+            // A HideSelf call already scheduled is cancelled, so each message shows its full three
+            // seconds.
+            CancelInvoke("HideSelf");
             Invoke("HideSelf", 3);
         }
 
@@ -132,6 +134,7 @@ namespace PRIDALIN {
             InputX.enabled = false;
             StatusImg.sharedMaterial.shader = AlphaFromB;
             StatusTextMesh.text = errorText.TranslateIfAvailable();
+            CancelInvoke("HideSelf");
             Invoke("HideSelf", 3);
         }
 

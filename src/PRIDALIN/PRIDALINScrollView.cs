@@ -183,7 +183,7 @@ namespace PRIDALIN
         {
             if (currentScrollViewType == Type.BOX)
             {
-                TargetPoint.y = 0;
+                TargetPoint.y = endOfScrollX;
             }
             else
             {
@@ -471,6 +471,7 @@ namespace PRIDALIN
             // The material is loaded as a shared asset, so setting its shader changes every user
             // of that material.
             BGMaterial.shader = Shader.Find("PRIDALIN/Predefined/ScrollView_Background");
+            BG.GetComponent<Renderer>().sharedMaterial = BGMaterial;
 
             ForeGround.GetComponent<Renderer>().sharedMaterial = Resources.Load<Material>("PRIDALINData/Materials/scrollForeground");
             ForeGround.GetComponent<Renderer>().sharedMaterial.shader = Shader.Find("PRIDALIN/Predefined/ScrollView_Foreground");
