@@ -10,7 +10,7 @@ using Language = PRIDALIN.PRIDALINLocalizationController.Language;
 
 namespace Tests
 {
-	/// <summary>G1 home: loader to StartScreen, the promotion stand-ins, the play button; F4 language.</summary>
+	/// <summary>Home: loader to StartScreen, the promotion stand-ins, the play button; the language.</summary>
 	public class HomeTests : IDisposable
 	{
 		readonly Game game = new Game();

@@ -6,7 +6,7 @@ using Xunit;
 
 namespace Tests
 {
-	/// <summary>G13 the waypoint enemy (Legacy scene), G14 the editor tools, and the rules they rest on.</summary>
+	/// <summary>The waypoint enemy (Legacy scene), the editor tools, and the rules they rest on.</summary>
 	public class LegacyTests
 	{
 		static Game Start(string scene, bool editor = false)
@@ -23,7 +23,7 @@ namespace Tests
 
 
 		[Fact]
-		public void G13_the_enemy_waits_walks_its_waypoints_with_taunts_throws_at_3_and_5_and_attacks_at_the_end()
+		public void The_enemy_waits_walks_its_waypoints_with_taunts_throws_at_3_and_5_and_attacks_at_the_end()
 		{
 			using Game game = Start("Legacy");
 			game.Run("wait 3.5");
@@ -45,7 +45,7 @@ namespace Tests
 		}
 
 		[Fact]
-		public void G13_a_bat_on_the_enemy_costs_it_health()
+		public void A_bat_on_the_enemy_costs_it_health()
 		{
 			using Game game = Start("Legacy");
 			Arrive(game, 2);
@@ -54,7 +54,7 @@ namespace Tests
 		}
 
 		[Fact]
-		public void G13_a_head_shot_kills_the_enemy_its_death_counts_and_the_reset_button_starts_it_again()
+		public void A_head_shot_kills_the_enemy_its_death_counts_and_the_reset_button_starts_it_again()
 		{
 			using Game game = Start("Legacy");
 			Arrive(game, 2);
@@ -93,7 +93,7 @@ namespace Tests
 		}
 
 		[Fact]
-		public void G14_the_room_s_inspector_toggles_show_the_arrangements_and_all_pieces()
+		public void The_room_s_inspector_toggles_show_the_arrangements_and_all_pieces()
 		{
 			using Game game = Start("3", true);
 			game.Run("set Room Room2Object AllOff true", "frames 1");
@@ -129,7 +129,7 @@ namespace Tests
 		}
 
 		[Fact]
-		public void G14_size_fits_the_camera_buttons_size_and_anchor_on_the_mac_editor_and_the_predictor_hits_its_target()
+		public void Size_fits_the_camera_buttons_size_and_anchor_on_the_mac_editor_and_the_predictor_hits_its_target()
 		{
 			using (Game home = Start("1", true))
 			{

@@ -1,4 +1,4 @@
-// F1, the engine's networking under PRIDALINNetwork's own code: the NetworkTest samples between this
+// The engine's networking under PRIDALINNetwork's own code: the NetworkTest samples between this
 // process and a player process on the in-process services, then the rules they rest on.
 using System;
 using System.Diagnostics;

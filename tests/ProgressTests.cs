@@ -4,7 +4,7 @@ using Xunit;
 
 namespace Tests
 {
-	/// <summary>G10: progress saved as JSON in the prefs and loaded again.</summary>
+	/// <summary>Progress saved as JSON in the prefs and loaded again.</summary>
 	public class ProgressTests
 	{
 		[Fact]

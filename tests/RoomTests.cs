@@ -6,7 +6,7 @@ using Xunit;
 
 namespace Tests
 {
-	/// <summary>G2-G5 and G8 in the rooms, driven by the player's commands, and the rules they rest on.</summary>
+	/// <summary>The sling, scoring, waves, doors, shoes and powers in the rooms, driven by the player's commands, and the rules they rest on.</summary>
 	public class RoomTests
 	{
 		/// <summary>A room as the player starts it, at the stage after stagesDone, with the game's
@@ -54,7 +54,7 @@ namespace Tests
 		static GameObject Named(string name) { return Player.Session.Named(name, true); }
 
 		[Fact]
-		public void G2_a_drag_in_the_sling_area_aims_and_the_release_fires_a_pooled_ball()
+		public void A_drag_in_the_sling_area_aims_and_the_release_fires_a_pooled_ball()
 		{
 			using Game game = Room("2");
 			game.Run("wait 3.5");
@@ -79,7 +79,7 @@ namespace Tests
 		}
 
 		[Fact]
-		public void G3_a_ball_on_a_zombie_and_on_furniture_scores_and_the_counter_counts_up()
+		public void A_ball_on_a_zombie_and_on_furniture_scores_and_the_counter_counts_up()
 		{
 			using Game game = Room("2");
 			game.Run("wait 3.5");
@@ -100,7 +100,7 @@ namespace Tests
 		}
 
 		[Fact]
-		public void G4_a_wave_s_last_kill_gives_its_coins_and_the_next_stage_follows()
+		public void A_wave_s_last_kill_gives_its_coins_and_the_next_stage_follows()
 		{
 			using Game game = Room("2");
 			game.Run("wait 5");
@@ -122,7 +122,7 @@ namespace Tests
 		}
 
 		[Fact]
-		public void G4_zombies_open_the_doors_and_room_3_s_stair_zombie_joins_its_path_below()
+		public void Zombies_open_the_doors_and_room_3_s_stair_zombie_joins_its_path_below()
 		{
 			using Game game = Room("4");
 			game.Run("set Door1 Door SpeedClose 2", "wait 3.5");
@@ -140,7 +140,7 @@ namespace Tests
 		}
 
 		[Fact]
-		public void G5_a_thrown_shoe_hides_the_sling_until_a_tap()
+		public void A_thrown_shoe_hides_the_sling_until_a_tap()
 		{
 			using Game game = Room("2");
 			for (int i = 0; i < 60 && !DrawLine.hiteffecton; i++) game.Run("frames 15");
@@ -153,7 +153,7 @@ namespace Tests
 		}
 
 		[Fact]
-		public void G8_power_buttons_spend_their_counts_and_fire_one_off_shots_that_kill()
+		public void Power_buttons_spend_their_counts_and_fire_one_off_shots_that_kill()
 		{
 			using Game game = Room("2");
 			game.Run("wait 4");
@@ -171,7 +171,7 @@ namespace Tests
 		}
 
 		[Fact]
-		public void G8_a_hit_bonus_pickup_adds_to_its_count()
+		public void A_hit_bonus_pickup_adds_to_its_count()
 		{
 			using Game game = Room("2", 4);
 			game.Run("wait 3.5");

@@ -6,7 +6,7 @@ using Xunit;
 
 namespace Tests
 {
-	/// <summary>G6, G7, G9 and G11/G12 in the rooms: the in-level screens, and the rules they rest on.</summary>
+	/// <summary>The in-level screens in the rooms, and the rules they rest on.</summary>
 	public class ScreenTests
 	{
 		static Game Room(string scene = "2", int stagesDone = 0, int wind = 10)
@@ -32,7 +32,7 @@ namespace Tests
 		static bool OnScreen(string name) { return Session.CameraShowing(Session.Named(name, false), out _) != null; }
 
 		[Fact]
-		public void G6_short_of_wind_power_the_buy_popup_adds_quick_power_and_the_shock_kills_the_attackers()
+		public void Short_of_wind_power_the_buy_popup_adds_quick_power_and_the_shock_kills_the_attackers()
 		{
 			using Game game = Room();
 			Assert.Contains("PowerPopup/PowerRequiredPer: 30%", Caught(game));
@@ -44,7 +44,7 @@ namespace Tests
 		}
 
 		[Fact]
-		public void G6_the_coin_screen_buys_packs_through_the_store_and_its_back_buttons_lead_to_the_caught_screen()
+		public void The_coin_screen_buys_packs_through_the_store_and_its_back_buttons_lead_to_the_caught_screen()
 		{
 			using Game game = Room();
 			Caught(game);
@@ -65,7 +65,7 @@ namespace Tests
 		}
 
 		[Fact]
-		public void G6_when_the_caught_timer_runs_out_the_caught_screen_shows_the_score_and_keeps_the_best()
+		public void When_the_caught_timer_runs_out_the_caught_screen_shows_the_score_and_keeps_the_best()
 		{
 			using Game game = Room();
 			ExtraPower.data.Score = 500;
@@ -83,7 +83,7 @@ namespace Tests
 		}
 
 		[Fact]
-		public void G7_the_demolition_round_loads_bombs_runs_a_clock_that_pausing_stops_and_grades_the_room()
+		public void The_demolition_round_loads_bombs_runs_a_clock_that_pausing_stops_and_grades_the_room()
 		{
 			using Game game = Room("2", 3);
 			UIScript.Current_Coin2 = 12;
@@ -108,7 +108,7 @@ namespace Tests
 		}
 
 		[Fact]
-		public void G7_Main_leaves_the_demolition_screen_for_the_loader_and_home()
+		public void Main_leaves_the_demolition_screen_for_the_loader_and_home()
 		{
 			using Game game = Room("2", 3);
 			game.Run("wait 27", "click Main", "wait 1");
@@ -116,7 +116,7 @@ namespace Tests
 		}
 
 		[Fact]
-		public void G9_pause_freezes_the_zombies_and_hides_the_sling_until_resumed()
+		public void Pause_freezes_the_zombies_and_hides_the_sling_until_resumed()
 		{
 			using Game game = Room();
 			game.Run("wait 5", "click Stop", "wait 0.6");
@@ -131,7 +131,7 @@ namespace Tests
 		}
 
 		[Fact]
-		public void G9_a_pause_before_a_zombie_s_delayed_start_keeps_the_time_left()
+		public void A_pause_before_a_zombie_s_delayed_start_keeps_the_time_left()
 		{
 			using Game game = Room();
 			game.Run("wait 4", "click Stop", "wait 3", "click Stop", "wait 0.3");
@@ -142,7 +142,7 @@ namespace Tests
 		}
 
 		[Fact]
-		public void G9_Back_pauses_resumes_closes_the_popups_and_leaves_the_caught_screen_for_the_menu()
+		public void Back_pauses_resumes_closes_the_popups_and_leaves_the_caught_screen_for_the_menu()
 		{
 			using Game game = Room();
 			game.Run("wait 5", "key Escape");
@@ -159,7 +159,7 @@ namespace Tests
 		}
 
 		[Fact]
-		public void G9_Replay_starts_the_room_over_and_the_sling_fires_again()
+		public void Replay_starts_the_room_over_and_the_sling_fires_again()
 		{
 			using Game game = Room("2", 2);
 			UIScript.sc = 300;
@@ -170,7 +170,7 @@ namespace Tests
 		}
 
 		[Fact]
-		public void G9_NewGame_leaves_the_caught_screen_for_a_new_first_stage()
+		public void NewGame_leaves_the_caught_screen_for_a_new_first_stage()
 		{
 			using Game game = Room("2", 2);
 			Caught(game);
@@ -181,7 +181,7 @@ namespace Tests
 		}
 
 		[Fact]
-		public void G9_MainMenu_from_the_pause_goes_home_unpaused()
+		public void MainMenu_from_the_pause_goes_home_unpaused()
 		{
 			using Game game = Room("2", 2);
 			game.Run("wait 5", "click Stop", "wait 0.6", "click MainMenu", "wait 1");
@@ -189,7 +189,7 @@ namespace Tests
 		}
 
 		[Fact]
-		public void G9_PowerIncrease_buys_ten_percent_wind_power_for_100_coins()
+		public void PowerIncrease_buys_ten_percent_wind_power_for_100_coins()
 		{
 			using Game game = Room();
 			ExtraPower.data.Coins = 250;
@@ -199,7 +199,7 @@ namespace Tests
 		}
 
 		[Fact]
-		public void G9_Sling_changes_the_sling_in_turn_and_the_next_start_keeps_it()
+		public void Sling_changes_the_sling_in_turn_and_the_next_start_keeps_it()
 		{
 			using Game game = Room();
 			game.Run("wait 5", "click Stop", "wait 0.7", "click PausePopup/Sling", "click PausePopup/Sling");
@@ -212,7 +212,7 @@ namespace Tests
 		}
 
 		[Fact]
-		public void G9_Sound_off_is_kept_and_the_next_start_plays_muted()
+		public void Sound_off_is_kept_and_the_next_start_plays_muted()
 		{
 			using Game game = RoomTests.Room("0");
 			game.Run("wait 1", "click Play", "wait 5", "click Stop", "wait 0.7", "click Sound");
@@ -224,7 +224,7 @@ namespace Tests
 		}
 
 		[Fact]
-		public void G11_the_caught_screen_signs_in_and_shows_the_best_scores()
+		public void The_caught_screen_signs_in_and_shows_the_best_scores()
 		{
 			string[] ids = SocialTests.Ids(1);
 			FB.AccountsFile = SocialTests.Facebook(ids[0], ids, "Kim Room");
@@ -238,7 +238,7 @@ namespace Tests
 		}
 
 		[Fact]
-		public void G12_the_room_s_share_button_posts_the_score_and_the_overlay_tells_it_is_done()
+		public void The_room_s_share_button_posts_the_score_and_the_overlay_tells_it_is_done()
 		{
 			string[] ids = SocialTests.Ids(1);
 			FB.AccountsFile = SocialTests.Facebook(ids[0], ids, "Lou");

@@ -13,7 +13,7 @@ using Xunit;
 
 namespace Tests
 {
-	/// <summary>G11 leaderboard, G12 share and F2 social sample, against the services started in-process.</summary>
+	/// <summary>The leaderboard, the share and the social sample, against the services started in-process.</summary>
 	public class SocialTests
 	{
 		internal static readonly WebService service = Serve();

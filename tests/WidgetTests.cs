@@ -8,7 +8,7 @@ using Xunit;
 
 namespace Tests
 {
-	/// <summary>F3: the widgets through the Widgets scene, then the rules they rest on.</summary>
+	/// <summary>The widgets through the Widgets scene, then the rules they rest on.</summary>
 	public class WidgetTests : IDisposable
 	{
 		const float Start = -3.405421f, End = -6.6f;

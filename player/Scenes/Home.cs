@@ -1,4 +1,4 @@
-// Scenes of G1: the loader (the persistent StartGame object with the promotion SDK) and the home
+// Scenes of the home: the loader (the persistent StartGame object with the promotion SDK) and the home
 // screen (StartScreen).
 using PRIDALIN;
 using PRIDALIN.Promotion;

@@ -1,4 +1,4 @@
-// Scene of G13 and G14: room 1's layout around the legacy waypoint enemy (AI1Level), its paths
+// Scene of the legacy enemy and the editor tools: room 1's layout around the legacy waypoint enemy (AI1Level), its paths
 // Ai1Path..Ai5Path and start points AiPos1..AiPos5, two debug buttons (ButtonDX) that shock and
 // reset it, and the editor's throw predictor aimed at the end of path One.
 using System.Linq;

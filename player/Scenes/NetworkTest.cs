@@ -1,4 +1,4 @@
-// Scenes of F1: NetworkTest (TestNetworkTest and GameDemo, logged in with this machine's address)
+// Scenes of the networking samples: NetworkTest (TestNetworkTest and GameDemo, logged in with this machine's address)
 // and NetworkInvite (the same, logged in as "player2", a second player on this machine), each with
 // TestNetworkCaller to start the social manager and call the library on keys, and a main camera
 // for GameDemo's pointer.

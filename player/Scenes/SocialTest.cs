@@ -1,4 +1,4 @@
-// Scenes of F2 and G11: the social manager sample (SocialTest signs in with Facebook,
+// Scenes of the social samples and the leaderboard: the social manager sample (SocialTest signs in with Facebook,
 // SocialTestOwnAccount with the studio's own account), the leaderboard's groups as the home
 // screen holds them (Leaderboard), and the PRIDALINHud prefab.
 using OBTATIA;

@@ -1,4 +1,4 @@
-// Scene of F3: the widgets example, a level-select screen that uses each widget as a game screen
+// Scene of the widgets: the widgets example, a level-select screen that uses each widget as a game screen
 // would: ButtonDX buttons anchored to the screen's sides, a RepositionNew title, a list of levels
 // (PRIDALINScrollView, the last ones locked) that slides in with Animation2D, and a game camera
 // that the Zoom button zooms.
