@@ -142,56 +142,43 @@ public class AI1Level : MonoBehaviour
 	private void Start()
 	{
 		this.Shoes.SetActive(this.bootThrow);
-		int num = 0;
 		// Path objects and their children are looked up by name at Start, so the scene must
 		// contain "Ai1Path" to "Ai4Path" and "AiPos1" to "AiPos4" or Start throws.
-		Transform transform = GameObject.Find("Ai1Path").transform;
-		this.Positions1 = new Transform[transform.childCount];
-		num = 0;
-		while (num < transform.childCount)
+		Transform path = GameObject.Find("Ai1Path").transform;
+		this.Positions1 = new Transform[path.childCount];
+		for (int i = 0; i < path.childCount; i++)
 		{
-			this.Positions1[num] = transform.transform.GetChild(num).transform;
-			num++;
+			this.Positions1[i] = path.GetChild(i);
 		}
-		transform = GameObject.Find("Ai2Path").transform;
-		this.Positions2 = new Transform[transform.childCount];
-		num = 0;
-		while (num < transform.childCount)
+		path = GameObject.Find("Ai2Path").transform;
+		this.Positions2 = new Transform[path.childCount];
+		for (int i = 0; i < path.childCount; i++)
 		{
-			this.Positions2[num] = transform.transform.GetChild(num).transform;
-			num++;
+			this.Positions2[i] = path.GetChild(i);
 		}
-		transform = GameObject.Find("Ai3Path").transform;
-		this.Positions3 = new Transform[transform.childCount];
-		num = 0;
-		while (num < transform.childCount)
+		path = GameObject.Find("Ai3Path").transform;
+		this.Positions3 = new Transform[path.childCount];
+		for (int i = 0; i < path.childCount; i++)
 		{
-			this.Positions3[num] = transform.transform.GetChild(num).transform;
-			num++;
+			this.Positions3[i] = path.GetChild(i);
 		}
-		transform = GameObject.Find("Ai4Path").transform;
-		this.Positions4 = new Transform[transform.childCount];
-		num = 0;
-		while (num < transform.childCount)
+		path = GameObject.Find("Ai4Path").transform;
+		this.Positions4 = new Transform[path.childCount];
+		for (int i = 0; i < path.childCount; i++)
 		{
-			this.Positions4[num] = transform.transform.GetChild(num).transform;
-			num++;
+			this.Positions4[i] = path.GetChild(i);
 		}
-		// Assumes the first path has at least six waypoints, because index num + 1 reaches 5.
-		num = 0;
-		while (num < 5)
+		// Assumes the first path has at least six waypoints, because index i + 1 reaches 5.
+		for (int i = 0; i < 5; i++)
 		{
-			this.Positions1[num].LookAt(this.Positions1[num + 1]);
-			num++;
+			this.Positions1[i].LookAt(this.Positions1[i + 1]);
 		}
 		// Five slots are allocated but only four are filled here; slot 4 is filled below only for
 		// enemy Five on level 3, and MeLateStart reads it for enemy Five.
 		this.StartPositions = new Transform[5];
-		num = 0;
-		while (num < 4)
+		for (int i = 0; i < 4; i++)
 		{
-			this.StartPositions[num] = GameObject.Find("AiPos" + (num + 1).ToString()).transform;
-			num++;
+			this.StartPositions[i] = GameObject.Find("AiPos" + (i + 1).ToString()).transform;
 		}
 		if (this.Shoes.gameObject.name == "Shoe")
 		{
@@ -206,13 +193,11 @@ public class AI1Level : MonoBehaviour
 		if (UIScript.Current_Level == 3 && this.MyNo == AINO.Five)
 		{
 			this.StartPositions[4] = GameObject.Find("AiPos5").transform;
-			transform = GameObject.Find("Ai5Path").transform;
-			this.Positions5 = new Transform[transform.childCount];
-			num = 0;
-			while (num < transform.childCount)
+			path = GameObject.Find("Ai5Path").transform;
+			this.Positions5 = new Transform[path.childCount];
+			for (int i = 0; i < path.childCount; i++)
 			{
-				this.Positions5[num] = transform.transform.GetChild(num).transform;
-				num++;
+				this.Positions5[i] = path.GetChild(i);
 			}
 			this.MeStarted = false;
 			this.waitspeed = 2f;
@@ -456,9 +441,9 @@ public class AI1Level : MonoBehaviour
 			{
 				if (!this.WithShiled)
 				{
-					int num = UnityEngine.Random.Range(0, 3);
-					this.Anim.CrossFade(this.runani[num], 0.5f);
-					this.CurrentAnimationClip = this.runani[num];
+					int run = UnityEngine.Random.Range(0, 3);
+					this.Anim.CrossFade(this.runani[run], 0.5f);
+					this.CurrentAnimationClip = this.runani[run];
 				}
 				else
 				{
@@ -514,8 +499,7 @@ public class AI1Level : MonoBehaviour
 			this.Destination = this.Positions1[this.herePos].position;
 			if (this.herePos < this.Positions1.Length - 1)
 			{
-				Vector3 destination = new Vector3(this.Destination.x + UnityEngine.Random.Range(1f, 2f), this.Destination.y, this.Destination.z);
-				this.Destination = destination;
+				this.Destination = new Vector3(this.Destination.x + UnityEngine.Random.Range(1f, 2f), this.Destination.y, this.Destination.z);
 			}
 		}
 		else if (this.MyNo == AINO.Two)
@@ -523,8 +507,7 @@ public class AI1Level : MonoBehaviour
 			this.Destination = this.Positions2[this.herePos].position;
 			if (this.herePos < this.Positions2.Length - 1)
 			{
-				Vector3 destination = new Vector3(this.Destination.x + UnityEngine.Random.Range(1f, 2f), this.Destination.y, this.Destination.z);
-				this.Destination = destination;
+				this.Destination = new Vector3(this.Destination.x + UnityEngine.Random.Range(1f, 2f), this.Destination.y, this.Destination.z);
 			}
 		}
 		else if (this.MyNo == AINO.Three)
@@ -532,8 +515,7 @@ public class AI1Level : MonoBehaviour
 			this.Destination = this.Positions3[this.herePos].position;
 			if (this.herePos < this.Positions3.Length - 1)
 			{
-				Vector3 destination = new Vector3(this.Destination.x + UnityEngine.Random.Range(1f, 2f), this.Destination.y, this.Destination.z);
-				this.Destination = destination;
+				this.Destination = new Vector3(this.Destination.x + UnityEngine.Random.Range(1f, 2f), this.Destination.y, this.Destination.z);
 			}
 		}
 		else if (this.MyNo == AINO.Four)
@@ -541,8 +523,7 @@ public class AI1Level : MonoBehaviour
 			this.Destination = this.Positions4[this.herePos].position;
 			if (this.herePos < this.Positions4.Length - 1)
 			{
-				Vector3 destination = new Vector3(this.Destination.x + UnityEngine.Random.Range(1f, 2f), this.Destination.y, this.Destination.z);
-				this.Destination = destination;
+				this.Destination = new Vector3(this.Destination.x + UnityEngine.Random.Range(1f, 2f), this.Destination.y, this.Destination.z);
 			}
 		}
 		else if (this.MyNo == AINO.Five)
@@ -550,8 +531,7 @@ public class AI1Level : MonoBehaviour
 			this.Destination = this.Positions5[this.herePos].position;
 			if (this.herePos < this.Positions5.Length - 1)
 			{
-				Vector3 destination = new Vector3(this.Destination.x + UnityEngine.Random.Range(1f, 2f), this.Destination.y, this.Destination.z);
-				this.Destination = destination;
+				this.Destination = new Vector3(this.Destination.x + UnityEngine.Random.Range(1f, 2f), this.Destination.y, this.Destination.z);
 			}
 		}
 		// herePos always moves one step past the index just used, which is why the end test
@@ -570,9 +550,9 @@ public class AI1Level : MonoBehaviour
 		}
 		else
 		{
-			int num = UnityEngine.Random.Range(0, 10);
-			this.Anim.CrossFade(this.playani[num], 0.5f);
-			this.CurrentAnimationClip = this.playani[num];
+			int idle = UnityEngine.Random.Range(0, 10);
+			this.Anim.CrossFade(this.playani[idle], 0.5f);
+			this.CurrentAnimationClip = this.playani[idle];
 		}
 		base.transform.LookAt(this.Positions1[5]);
 	}
@@ -641,13 +621,13 @@ public class AI1Level : MonoBehaviour
 	{
 		if (!AI1Level.Attacked && !DrawLine.hiteffecton)
 		{
-			GameObject gameObject = UnityEngine.Object.Instantiate(this.Shoes, this.Shoes.transform.position, Quaternion.identity) as GameObject;
-			PRIDALIN.Animation2D.DoAnimate(gameObject.transform, this.HitMePosition.position, PRIDALIN.Animation2D.AnimationMode.Position, false, 0f, this.ac, 0.4f, Vector3.one);
-			PRIDALIN.Animation2D.DoAnimate(gameObject.transform, this.HitMePosition.eulerAngles, PRIDALIN.Animation2D.AnimationMode.EulerAngles, false, 0f, this.ac, 0.2f, Vector3.one);
+			GameObject shoe = UnityEngine.Object.Instantiate(this.Shoes, this.Shoes.transform.position, Quaternion.identity) as GameObject;
+			PRIDALIN.Animation2D.DoAnimate(shoe.transform, this.HitMePosition.position, PRIDALIN.Animation2D.AnimationMode.Position, false, 0f, this.ac, 0.4f, Vector3.one);
+			PRIDALIN.Animation2D.DoAnimate(shoe.transform, this.HitMePosition.eulerAngles, PRIDALIN.Animation2D.AnimationMode.EulerAngles, false, 0f, this.ac, 0.2f, Vector3.one);
 			base.Invoke("NormalAnimation2", 0f);
 			this.Shoes.SetActive(false);
-			base.StartCoroutine(this.ADtvie(this.Shoes, true, 1.5f));
-			DrawLine.Instance.HitMeEffects1(gameObject);
+			base.StartCoroutine(this.SetActiveAfter(this.Shoes, true, 1.5f));
+			DrawLine.Instance.HitMeEffects1(shoe);
 		}
 		else
 		{
@@ -662,10 +642,10 @@ public class AI1Level : MonoBehaviour
 	{
 		this.Anim.CrossFade(this.CurrentAnimationClip, 0.2f);
 	}
-	private IEnumerator ADtvie(GameObject obj, bool b, float sec)
+	private IEnumerator SetActiveAfter(GameObject obj, bool active, float seconds)
 	{
-		yield return new WaitForSeconds(sec);
-		obj.SetActive(b);
+		yield return new WaitForSeconds(seconds);
+		obj.SetActive(active);
 		yield break;
 	}
 	/// <summary>
@@ -675,11 +655,8 @@ public class AI1Level : MonoBehaviour
 	/// </summary>
 	public void Dead_ColliderOFF()
 	{
-		BoxCollider[] components = base.transform.GetComponents<BoxCollider>();
-		BoxCollider[] array = components;
-		for (int i = 0; i < array.Length; i++)
+		foreach (BoxCollider collider in base.transform.GetComponents<BoxCollider>())
 		{
-			BoxCollider collider = array[i];
 			collider.enabled = false;
 		}
 		base.transform.GetComponent<SphereCollider>().enabled = false;
@@ -701,11 +678,8 @@ public class AI1Level : MonoBehaviour
 	/// </summary>
 	public void ResetMe()
 	{
-		BoxCollider[] components = base.transform.GetComponents<BoxCollider>();
-		BoxCollider[] array = components;
-		for (int i = 0; i < array.Length; i++)
+		foreach (BoxCollider collider in base.transform.GetComponents<BoxCollider>())
 		{
-			BoxCollider collider = array[i];
 			collider.enabled = true;
 		}
 		base.transform.GetComponent<SphereCollider>().enabled = true;

@@ -51,8 +51,8 @@ public class BallThrow : MonoBehaviour
 			{
 				if (current.gameObject.activeSelf)
 				{
-					float num = Vector3.Distance(current.position, base.transform.position);
-					if (num < 7f)
+					float distance = Vector3.Distance(current.position, base.transform.position);
+					if (distance < 7f)
 					{
 						current.AddForce(base.GetComponent<Rigidbody>().velocity * 2f);
 					}

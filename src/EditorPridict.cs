@@ -44,13 +44,13 @@ public class EditorPridict : MonoBehaviour {
 		
 		// Solves -g/2·t² + vy·t + (y − height) = 0 for t. The results are NaN when the throw never
 		// reaches that height.
-		float[] ans = getSeeds(b,c,d);
+		float[] ans = getRoots(b,c,d);
 		print( "ans1: "+ans[0] +" ans2:  "+ans[1] );
 	}
 	
 	
 	
-	float[] getSeeds(float a, float b, float c)
+	float[] getRoots(float a, float b, float c)
 	{
 		float[] ans = new float[2];
 		ans[0] = (-b+Mathf.Sqrt(b*b-4*a*c))/(2*a);

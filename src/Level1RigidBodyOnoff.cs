@@ -19,12 +19,12 @@ public class Level1RigidBodyOnoff : MonoBehaviour
 
 	public void ResetRigidBody()
 	{
-		foreach (Rigidbody obj in Obj) 
+		foreach (Rigidbody body in Obj) 
 		{
 			// Switching kinematic on and then off clears the body's velocity, so each object
 			// restarts at rest.
-			obj.isKinematic = true;
-			obj.isKinematic = false;
+			body.isKinematic = true;
+			body.isKinematic = false;
 		}
 	}
 

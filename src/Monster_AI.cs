@@ -464,7 +464,7 @@ public class Monster_AI : MonoBehaviour
 			Invoke("NormalAnimation2",0.2f);
 			Shoes.SetActive(false);
 			// The held shoe reappears after 2.5 s so the model carries it again.
-			StartCoroutine(ADtvie(Shoes,true,2.5f));
+			StartCoroutine(SetActiveAfter(Shoes,true,2.5f));
 			DrawLine.Instance.HitMeEffects1(Throw);
 		}
 		else
@@ -483,10 +483,10 @@ public class Monster_AI : MonoBehaviour
 			anim.CrossFade("crazy3",0.5f);
 		}
 	}
-	IEnumerator ADtvie(GameObject obj,bool b,float sec)
+	IEnumerator SetActiveAfter(GameObject target,bool active,float seconds)
 	{
-		yield return new WaitForSeconds(sec);
-		obj.SetActive(b);
+		yield return new WaitForSeconds(seconds);
+		target.SetActive(active);
 	}
 
 	void MeAttacked()
@@ -507,8 +507,8 @@ public class Monster_AI : MonoBehaviour
 		transform.GetComponent<SphereCollider>().enabled=false;
 		DrawLine.Instance.StartCoroutine("EnmeyCount");
 		// Range 4..9; even values pick death1, odd pick death2.
-		int a=Random.Range(4,10);
-		if(a%2==0)
+		int roll=Random.Range(4,10);
+		if(roll%2==0)
 		{
 			CurrentAnimationClip="death1";
 		}
@@ -568,11 +568,11 @@ public class Monster_AI : MonoBehaviour
 		{
 			
 			anim.applyRootMotion=false;
-			Vector3 AA=transform.position;
+			Vector3 floorPos=transform.position;
 			// Snaps the enemy to floor height after the root-motion stair walk, before resuming
 			// curve movement.
-			AA.y=1.521878f;
-			transform.position=AA;
+			floorPos.y=1.521878f;
+			transform.position=floorPos;
 			anim.StopPlayback();
 			anim.CrossFade("walk2",0.2f);
 			StartCoroutine("Move_Zombie");

@@ -42,8 +42,7 @@ public class Room1Object : MonoBehaviour
 		// order, so children must not be added or reordered afterwards.
 		Position=new Vector3[Level1.transform.childCount];
 		Rotations=new Vector3[Level1.transform.childCount];
-		int a=0;
-		for(a=0;a<Level1.transform.childCount;a++)
+		for(int a=0;a<Level1.transform.childCount;a++)
 		{
 			Position[a]=Level1.transform.GetChild(a).transform.localPosition;
 			Rotations[a]=Level1.transform.GetChild(a).transform.eulerAngles;
@@ -52,12 +51,11 @@ public class Room1Object : MonoBehaviour
 	public void ResetLevel()
 	{
 		Level1RigidBodyOnoff.Instance.ResetRigidBody();
-		int a=0;
-	for(a=0;a<Desttable.Count;a++)
+	for(int a=0;a<Desttable.Count;a++)
 		{
 			Desttable[a].BackMyPos();
 		}
-		for(a=0;a<Level1.transform.childCount;a++)
+		for(int a=0;a<Level1.transform.childCount;a++)
 		{
 			Level1.transform.GetChild(a).transform.localPosition=Position[a];
 			Level1.transform.GetChild(a).transform.eulerAngles=Rotations[a];
@@ -210,19 +208,19 @@ public class Room1Object : MonoBehaviour
 	}
 	public float GetFullDestrotionPoint()
 	{
-		int a=Level1.transform.childCount;
+		int childCount=Level1.transform.childCount;
 		int PositionChanged=0;
-		float[] PositionPercenate=new float[a];
-		for(int b=0;b<a;b++)
+		float[] distances=new float[childCount];
+		for(int b=0;b<childCount;b++)
 		{
-			PositionPercenate[b]=Vector3.Distance(Position[b],Level1.transform.GetChild(b).transform.localPosition);
-			if(PositionPercenate[b]>0.1f)
+			distances[b]=Vector3.Distance(Position[b],Level1.transform.GetChild(b).transform.localPosition);
+			if(distances[b]>0.1f)
 			{
 				PositionChanged++;
 			}
 		}
 		// Percentage of children moved more than 0.1 units. Example: 5 of 20 moved gives 25.
 		// Divides by zero if Level1 has no children.
-		return (PositionChanged*100f/a);
+		return (PositionChanged*100f/childCount);
 	}
 }

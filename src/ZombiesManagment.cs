@@ -81,8 +81,7 @@ public class ZombiesManagment : MonoBehaviour
 		currentEnmey = no;
 		for(int i = 0 ; i<no ; i++)
 		{
-			GameObject prefebZombie = (GameObject)Instantiate(Prefeb2[i]);
-			Zombie2[i] = prefebZombie ;
+			Zombie2[i] = (GameObject)Instantiate(Prefeb2[i]);
 		} 
 
 		Monster_AI[] MAI2 = new Monster_AI[no];
@@ -701,20 +700,20 @@ public class ZombiesManagment : MonoBehaviour
 	/// </summary>
 	public int GetShockedZombie()
 	{
-		int val = 0 ;
+		int count = 0 ;
 		for(int i = 0 ; i<Zombie2.Length ;i++)
 		{
-			Monster_AI mysaw = Zombie2[i].GetComponent <Monster_AI>();
-			if(!mysaw.Dead)
+			Monster_AI monster = Zombie2[i].GetComponent <Monster_AI>();
+			if(!monster.Dead)
 			{
-				if(mysaw.time >= 0.7f)
+				if(monster.time >= 0.7f)
 				{
-					val++;
+					count++;
 				}
 			}
 		}
 		
-		return val ;
+		return count ;
 	}
 
 }
