@@ -581,8 +581,8 @@ public class DrawLine : MonoBehaviour
 
      void ShakeMe()
     {
-        Vector3 ship = UnityEngine.Camera.main.transform.localPosition + new Vector3(0.3f, 0.3f, 0); 
-        Animation2D.DoAnimate(UnityEngine.Camera.main.transform, ship, Animation2D.AnimationMode.LocalPosition, true,0, shakcurve, 0.3f, Vector3.one);
+        Vector3 shakeTarget = UnityEngine.Camera.main.transform.localPosition + new Vector3(0.3f, 0.3f, 0); 
+        Animation2D.DoAnimate(UnityEngine.Camera.main.transform, shakeTarget, Animation2D.AnimationMode.LocalPosition, true,0, shakcurve, 0.3f, Vector3.one);
     }
 
     GameObject Hitedobj;
@@ -623,8 +623,8 @@ public class DrawLine : MonoBehaviour
             StartCoroutine(ShlingOnOff(false, 0));
             TargetLine.gameObject.SetActive(false);
             TargetPosition.gameObject.SetActive(false);
-            Vector3 ship = UnityEngine.Camera.main.transform.localPosition + new Vector3(0, 0.2f, 0);
-            Animation2D.DoAnimate(UnityEngine.Camera.main.transform, ship, Animation2D.AnimationMode.LocalPosition, true, 0, shakcurv2, 0.05f, Vector3.one);
+            Vector3 shakeTarget = UnityEngine.Camera.main.transform.localPosition + new Vector3(0, 0.2f, 0);
+            Animation2D.DoAnimate(UnityEngine.Camera.main.transform, shakeTarget, Animation2D.AnimationMode.LocalPosition, true, 0, shakcurv2, 0.05f, Vector3.one);
             yield return new WaitForSeconds(1.5f);
             Animation2D.StopAndRemoveAllAnimations(UnityEngine.Camera.main.transform);
             Animation2D.StopAndRemoveAllAnimations(UnityEngine.Camera.main.transform);
@@ -995,11 +995,11 @@ public class DrawLine : MonoBehaviour
     public void SaveTextureTofile(Texture2D tx)
     {
         byte[] btys = tx.EncodeToPNG();
-        string name = string.Format("screen_{0}x{1}_{2}.png",
+        string fileName = string.Format("screen_{0}x{1}_{2}.png",
                          System.Convert.ToInt32(tx.width),
                          System.Convert.ToInt32(tx.height),
                                   System.DateTime.Now.ToString("yyyy-MM-dd_HH-mm-ss"));
-        string pth = Application.dataPath + "/Snapshots/" + name;
+        string pth = Application.dataPath + "/Snapshots/" + fileName;
         System.IO.File.WriteAllBytes(pth, btys);
     }
 
@@ -1264,7 +1264,7 @@ public class DrawLine : MonoBehaviour
         // BounosPower can spawn.
         int No = Random.Range(0, 4);
         Vector3 Pos = new Vector3(Random.Range(-4.0f, 4.0f), 4.818986f, Random.Range(5.2f, 5.5f));
-        GameObject Power = Instantiate(BounosPower[No], Pos, BounosPower[No].transform.localRotation) as GameObject;
+        Instantiate(BounosPower[No], Pos, BounosPower[No].transform.localRotation);
     }
     public void ShlingOnOff( bool b)
     {
@@ -1296,9 +1296,9 @@ public class DrawLine : MonoBehaviour
         HelpScreen.SetActive(true);
         while (true )
         {            
-               Vector3 pos = Point.transform.localPosition;
-                pos.z -= 0.2f;
-                Animation2D.DoAnimate(Hand.transform, pos, Animation2D.AnimationMode.LocalPosition, false, 0f, HelpCurve, 0.7f, Vector3.one);
+               Vector3 handTarget = Point.transform.localPosition;
+                handTarget.z -= 0.2f;
+                Animation2D.DoAnimate(Hand.transform, handTarget, Animation2D.AnimationMode.LocalPosition, false, 0f, HelpCurve, 0.7f, Vector3.one);
            
 
             yield return new WaitForSeconds(0.9f);

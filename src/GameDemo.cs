@@ -174,17 +174,15 @@ public struct xDataEnvelop
 	/// </summary>
 	public static xDataEnvelop Deserialize(string data)
 	{
-		string[] arr = data.Split('$');
-		if(arr.Length != 2)
+		string[] parts = data.Split('$');
+		if(parts.Length != 2)
 			throw new System.FormatException("Envelope must contain a player id and a position.");
-		string[] _vecArr = arr[1].Split(',');
+		string[] _vecArr = parts[1].Split(',');
 		if(_vecArr.Length != 3)
 			throw new System.FormatException("Position must contain three components.");
 		Vector3 pos = new Vector3(float.Parse(_vecArr[0], CultureInfo.InvariantCulture),float.Parse(_vecArr[1], CultureInfo.InvariantCulture),float.Parse(_vecArr[2], CultureInfo.InvariantCulture));
 		
-		xDataEnvelop plop = new xDataEnvelop(arr[0],pos);
-		
-		return plop;
+		return new xDataEnvelop(parts[0],pos);
 	}
 }
 #endregion

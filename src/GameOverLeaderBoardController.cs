@@ -110,7 +110,7 @@ public class GameOverLeaderBoardController : MonoBehaviour
 		lastRefreshtime = Time.deltaTime;
 	}
 
-    private void Up2()
+    private void UploadZeroScore()
     {
         PRIDALINMultiplayerSocialManager.Instance.UploadScore("0", delegate (bool success) {
             if (success)

@@ -965,9 +965,8 @@ public class PRIDALINNetwork : MonoBehaviour
         GetComponent<NetworkView>().RPC("ReceiveRPC", rpcMode, gameObjectName + "_" + methodName, data);
     }
     [RPC]
-    void ReceiveRPC(string _key, string data)
+    void ReceiveRPC(string key, string data)
     {
-        string key = _key;
         if (DictionaryOfRPCListeners.ContainsKey(key))
         {
             ScriptReferenceAndMethod scptNMethod = DictionaryOfRPCListeners[key];
@@ -982,7 +981,7 @@ public class PRIDALINNetwork : MonoBehaviour
         }
         else
         {
-            Debug.LogError("No Method Registered " + _key.Replace("_", " Method :"));
+            Debug.LogError("No Method Registered " + key.Replace("_", " Method :"));
         }
     }
 

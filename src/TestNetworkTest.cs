@@ -95,9 +95,9 @@ public class TestNetworkTest : MonoBehaviour {
 		// ip and port.
 		PRIDALINNetwork.Instance.onReceivedGameRequest += (PlayerHost playerHost)=> { 
 			
-			string playerNetworkMessage = playerHost.loginId;
-			printedGUI +=   "Got Request From "+playerNetworkMessage+"\n";
-			printedGUI +=   "I accepted requested sent by "+playerNetworkMessage+ " || "+ playerHost.hostData.ip[0]+","+playerHost.hostData.port+ "\n";
+			string requesterLoginId = playerHost.loginId;
+			printedGUI +=   "Got Request From "+requesterLoginId+"\n";
+			printedGUI +=   "I accepted requested sent by "+requesterLoginId+ " || "+ playerHost.hostData.ip[0]+","+playerHost.hostData.port+ "\n";
 			
 			playerHost.Connect();
 		};

@@ -148,12 +148,12 @@ public class TestPRIDALINMultiplayerSocialManager : MonoBehaviour {
             scroll = GUILayout.BeginScrollView(scroll, GUILayout.Width(Screen.height * 0.7f));
             for (int i = 0; i < PRIDALINMultiplayerSocialManager.Instance.listOfFriends.Count; i++)
             {
-                PRIDALINUserEnvelope _f = PRIDALINMultiplayerSocialManager.Instance.listOfFriends[i];
+                PRIDALINUserEnvelope friend = PRIDALINMultiplayerSocialManager.Instance.listOfFriends[i];
 
                 GUILayout.Label("---------------------------");
-                GUILayout.Label(_f.FullName);
-                GUILayout.Label("Score : " + _f.Score);
-                GUILayout.Box(_f.ProfilePicture, GUILayout.Width(100));
+                GUILayout.Label(friend.FullName);
+                GUILayout.Label("Score : " + friend.Score);
+                GUILayout.Box(friend.ProfilePicture, GUILayout.Width(100));
             }
 
             GUILayout.EndScrollView();

@@ -265,10 +265,10 @@ public GameObject FbButton2;
 	}
 
 
-	public void PauseCome(bool a)
+	public void PauseCome(bool show)
 	{
 		StartCoroutine("OnOffInput", 0.6f);
-		if (a == true)
+		if (show == true)
 		{
 			Animation2D.DoAnimate(PausePopoup, new Vector3(0f, 0f, 10f), Animation2D.AnimationMode.LocalPosition, false, 0f, this.ac, 0.5f);
 		}
@@ -660,8 +660,8 @@ public GameObject FbButton2;
 
 	public void Play50(Vector3 pos, int Points)
 	{
-		var s = Camera.main.WorldToScreenPoint(pos);
-		var w = UiCam.ScreenToWorldPoint(s);
+		var screenPos = Camera.main.WorldToScreenPoint(pos);
+		var w = UiCam.ScreenToWorldPoint(screenPos);
 		w.z = 34f;
 		if (Points == 50)
 		{
@@ -692,14 +692,13 @@ public GameObject FbButton2;
 				FreeListPart100.Add(F);
 				InuseListPart100.Remove(F);
 			}
-			GameObject Obj = FreeHeadShotText[0]; 
-			InUseHeadShotText.Add(Obj);
-			Vector3 pp = new Vector3(-1.301758f, 2f, 1.007726f);
-			Obj.transform.localPosition = pp;
-			Obj.SetActive(true);
-			Animation2D.DoAnimate(Obj.transform, new Vector3(-1.301758f, 3f, 1.007726f), 
+			GameObject headShotText = FreeHeadShotText[0]; 
+			InUseHeadShotText.Add(headShotText);
+			headShotText.transform.localPosition = new Vector3(-1.301758f, 2f, 1.007726f);
+			headShotText.SetActive(true);
+			Animation2D.DoAnimate(headShotText.transform, new Vector3(-1.301758f, 3f, 1.007726f), 
 				Animation2D.AnimationMode.LocalPosition, false, 0f, this.ac, 0.5f);
-			StartCoroutine(ActiveDeactive(Obj, 0.52f, false));
+			StartCoroutine(ActiveDeactive(headShotText, 0.52f, false));
 			if (InUseHeadShotText.Count > 1)
 			{
 				GameObject F = InUseHeadShotText[1];
@@ -743,14 +742,14 @@ public GameObject FbButton2;
 
 	private bool firsttime = false;
 
-	void OnApplicationPause(bool Sucess)
+	void OnApplicationPause(bool pauseStatus)
 	{
 		if (firsttime)
 		{
-			if (DrawLine.levelcomplate && DrawLine.Pause == false && Monster_AI.Attacked == false && Sucess == true)
+			if (DrawLine.levelcomplate && DrawLine.Pause == false && Monster_AI.Attacked == false && pauseStatus == true)
 			{
 				Action_Stop();
-				Sucess = false;
+				pauseStatus = false;
 			}
 		}
 		if (!firsttime)
@@ -766,8 +765,8 @@ public GameObject FbButton2;
 
 	IEnumerator Indications(Vector3 pos)
 	{
-		var s = Camera.main.WorldToScreenPoint(pos);
-		var w = UiCam.ScreenToWorldPoint(s);
+		var screenPos = Camera.main.WorldToScreenPoint(pos);
+		var w = UiCam.ScreenToWorldPoint(screenPos);
 		GameObject P = FreeThrowIndication[0];
 		InUseThrowIndication.Add(P);
 
@@ -868,8 +867,7 @@ public GameObject FbButton2;
 
 	string link_share()
 	{
-		string t = "https://play.google.com/store/apps/details?id=com.bralator.android.crazyslingshotdeadzombie";
-		return t;
+		return "https://play.google.com/store/apps/details?id=com.bralator.android.crazyslingshotdeadzombie";
 
 	}
 
