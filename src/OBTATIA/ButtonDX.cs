@@ -63,8 +63,8 @@ namespace OBTATIA
 		}
 		
 		
-		private Action<int> action1;
-		private Action<string> action2;
+		private Action<int> intAction;
+		private Action<string> stringAction;
 		private Action action;
 		
 		//Release vs Touch Down
@@ -130,7 +130,7 @@ namespace OBTATIA
 					Texture2D butonTexture = (ChildX.GetComponent<Renderer>().sharedMaterial.mainTexture as Texture2D);
 					// Example: a 256x128 texture gives IdealScale (2,1,1). Any failure, such as no
 					// renderer, material or Texture2D, leaves IdealScale unchanged.
-					float asp = (float)butonTexture.width/(float)butonTexture.height;
+					float asp = (float)butonTexture.width/butonTexture.height;
 					IdealScale = new Vector3(asp,1,1);
 				}
 				catch(Exception)
@@ -154,10 +154,10 @@ namespace OBTATIA
 				if(_horizontalAnchor != horizontalAnchor)
 				{
 					_horizontalAnchor = horizontalAnchor;
-					Vector3 r =ChildX.transform.localPosition;
-					r.x = (int)_horizontalAnchor * IdealScale.x * 0.5f;
-					IdealPosition = r;
-					ChildX.transform.localPosition = r;
+					Vector3 childPosition =ChildX.transform.localPosition;
+					childPosition.x = (int)_horizontalAnchor * IdealScale.x * 0.5f;
+					IdealPosition = childPosition;
+					ChildX.transform.localPosition = childPosition;
 										
 					BoxCollider col=GetComponent<BoxCollider>();
 					col.center = new Vector3((int)_horizontalAnchor*IdealScale.x* 0.5f , (int)_verticalAnchor*0.5f,0);
@@ -169,10 +169,10 @@ namespace OBTATIA
 				{
 					_verticalAnchor = verticalAnchor;
 				
-					Vector3 r =ChildX.transform.localPosition;
-					r.y = (int)_verticalAnchor * 0.5f;
-					IdealPosition = r;
-					ChildX.transform.localPosition = r;
+					Vector3 childPosition =ChildX.transform.localPosition;
+					childPosition.y = (int)_verticalAnchor * 0.5f;
+					IdealPosition = childPosition;
+					ChildX.transform.localPosition = childPosition;
 										
 					BoxCollider col=GetComponent<BoxCollider>();
 					col.center = new Vector3((int)_horizontalAnchor*IdealScale.x* 0.5f ,(int)_verticalAnchor * 0.5f,0);
@@ -190,15 +190,15 @@ namespace OBTATIA
 		void Start () {
 			if(DoScalingAccordingToScreen)
 			{
-				// val is below 1 only on screens narrower than idealAspectRatio. Example: 1.25 /
+				// scale is below 1 only on screens narrower than idealAspectRatio. Example: 1.25 /
 				// 1.3333 ≈ 0.94 shrinks the button about 6%; wider screens keep their scale.
-				float val = UIX.aspectRatio/UIX.idealAspectRatio;
+				float scale = UIX.aspectRatio/UIX.idealAspectRatio;
 				
-				if(val < 1)
+				if(scale < 1)
 				{	
 					
 					Transform t=transform;
-					t.localScale = t.localScale * val;
+					t.localScale = t.localScale * scale;
 				}
 			}
 			
@@ -291,14 +291,14 @@ namespace OBTATIA
 			{
 				action();
 			}
-			else if(action1 != null)
+			else if(intAction != null)
 			{
-				action1(actionIntArg);
+				intAction(actionIntArg);
 				
 			}
-			else if(action2 != null)
+			else if(stringAction != null)
 			{
-				action2(actionStrArg);	
+				stringAction(actionStrArg);	
 			}
 			else if(argType == ARGTYPE.Integer)
 			{	
@@ -320,12 +320,12 @@ namespace OBTATIA
 		
 		public void SetAction(Action<int> a)
 		{
-			action1 = a;
+			intAction = a;
 		}
 		
 		public void SetAction(Action<string> a)
 		{
-			action2 = a;
+			stringAction = a;
 		}
 			
 		
@@ -335,7 +335,7 @@ namespace OBTATIA
 		/// stopped. With length 0.2 at 60 fps, timer rises about 0.083 per frame and ends in 12
 		/// frames. Lerp clamps any overshoot past 1.
 		/// </summary>
-		IEnumerator DoScale(Transform tx, Vector3 Target  ,float length)
+		IEnumerator DoScale(Transform tx, Vector3 targetScale  ,float length)
 		{
 			float timer = 0;
 			float InversSpeed = 1/length;
@@ -345,7 +345,7 @@ namespace OBTATIA
 			while (timer < 1)
 			{
 				timer += Time.deltaTime * InversSpeed;
-				tx.localScale = Vector3.Lerp(initialScale , Target , timer);
+				tx.localScale = Vector3.Lerp(initialScale , targetScale , timer);
 				
 				yield return 0;
 			}

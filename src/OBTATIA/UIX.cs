@@ -62,7 +62,7 @@ namespace OBTATIA
 			get {
 				
 				if(_aspectRatio == 0)
-					_aspectRatio = (float)Screen.width/(float)Screen.height;
+					_aspectRatio = (float)Screen.width/Screen.height;
 				
 				return _aspectRatio;
 				}

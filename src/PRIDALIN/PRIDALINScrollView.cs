@@ -334,14 +334,14 @@ namespace PRIDALIN
                     previousTouchExist = false;
                     return;
                 }
-                float xDiff;
+                float scrollDelta;
 
                 if (currentMode == Mode.HORIZONTAL && currentScrollViewType != Type.BOX)//HORIZONTAL
                 {
-                    xDiff = currentMousePosition.x - lastMousePosition.x;
+                    scrollDelta = currentMousePosition.x - lastMousePosition.x;
                     // A move mostly across the scroll axis is ignored; lastMousePosition is not
                     // updated, so the next delta is measured from the last accepted point.
-                    if (Mathf.Abs(xDiff) < Mathf.Abs(currentMousePosition.y - lastMousePosition.y))
+                    if (Mathf.Abs(scrollDelta) < Mathf.Abs(currentMousePosition.y - lastMousePosition.y))
                     {
                         isScrolling = false;
                         return;
@@ -353,8 +353,8 @@ namespace PRIDALIN
                 else //VERTICAL
                 {
                     // The sign is reversed so that dragging up increases the content offset.
-                    xDiff = lastMousePosition.y - currentMousePosition.y;
-                    if (Mathf.Abs(xDiff) < Mathf.Abs(currentMousePosition.x - lastMousePosition.x))
+                    scrollDelta = lastMousePosition.y - currentMousePosition.y;
+                    if (Mathf.Abs(scrollDelta) < Mathf.Abs(currentMousePosition.x - lastMousePosition.x))
                     {
                         isScrolling = false;
                         return;
@@ -365,15 +365,15 @@ namespace PRIDALIN
                 // Speed in screen widths per second, halved. For example, 100 pixels on a
                 // 1000-pixel screen in 0.05 seconds gives 0.1/0.05*0.5 = 1 unit. A zero time
                 // difference would divide by zero.
-                xDiff *= ScreenX.inverseScreenWidth;
+                scrollDelta *= ScreenX.inverseScreenWidth;
                 float currentTime = Time.realtimeSinceStartup;
                 float TimeDifference = currentTime - timeWhenTouchStarted;
                 timeWhenTouchStarted = currentTime;
-                xDiff = xDiff / TimeDifference * 0.5f;
+                scrollDelta = scrollDelta / TimeDifference * 0.5f;
 
                 if (currentScrollViewType == Type.BOX)
                 {
-                    TargetPoint.y -= xDiff;
+                    TargetPoint.y -= scrollDelta;
                     if (TargetPoint.y < 0)
                         TargetPoint.y = 0;
                     if (TargetPoint.y > endOfScrollX)
@@ -382,7 +382,7 @@ namespace PRIDALIN
                 else
                 {
 
-                    TargetPoint.x += xDiff;
+                    TargetPoint.x += scrollDelta;
 
                     // The start is the largest x; content moves toward negative x, down to
                     // endOfScrollX.
@@ -401,8 +401,7 @@ namespace PRIDALIN
             if (InputX.GetMouseButtonDown(0))
             {
                 previousTouchExist = true;
-                Vector2 currentMousePosition = InputX.mousePosition;
-                lastMousePosition = currentMousePosition;
+                lastMousePosition = InputX.mousePosition;
                 timeWhenTouchStarted = Time.realtimeSinceStartup;
             }
         }
@@ -460,12 +459,12 @@ namespace PRIDALIN
             BGCollider.size = new Vector3(1f, 1f, 0.01f);
 
 
-            GameObject ForeGround = GameObject.CreatePrimitive(PrimitiveType.Quad);
-            ForeGround.name = "ForeGround";
-            ForeGround.transform.parent = fullParent.transform;
-            ForeGround.transform.localPosition = new Vector3(3.568745f, 0, -0.1590052f);
-            ForeGround.transform.localScale = new Vector3(7.13749f, 1.624954f, 1);
-            GameObject.DestroyImmediate(ForeGround.GetComponent<Collider>());
+            GameObject foreGround = GameObject.CreatePrimitive(PrimitiveType.Quad);
+            foreGround.name = "ForeGround";
+            foreGround.transform.parent = fullParent.transform;
+            foreGround.transform.localPosition = new Vector3(3.568745f, 0, -0.1590052f);
+            foreGround.transform.localScale = new Vector3(7.13749f, 1.624954f, 1);
+            GameObject.DestroyImmediate(foreGround.GetComponent<Collider>());
 
             Material BGMaterial = Resources.Load<Material>("PRIDALINData/Materials/scrollBG");
             // The material is loaded as a shared asset, so setting its shader changes every user
@@ -473,25 +472,25 @@ namespace PRIDALIN
             BGMaterial.shader = Shader.Find("PRIDALIN/Predefined/ScrollView_Background");
             BG.GetComponent<Renderer>().sharedMaterial = BGMaterial;
 
-            ForeGround.GetComponent<Renderer>().sharedMaterial = Resources.Load<Material>("PRIDALINData/Materials/scrollForeground");
-            ForeGround.GetComponent<Renderer>().sharedMaterial.shader = Shader.Find("PRIDALIN/Predefined/ScrollView_Foreground");
+            foreGround.GetComponent<Renderer>().sharedMaterial = Resources.Load<Material>("PRIDALINData/Materials/scrollForeground");
+            foreGround.GetComponent<Renderer>().sharedMaterial.shader = Shader.Find("PRIDALIN/Predefined/ScrollView_Foreground");
 
 
             GameObject MainParent = new GameObject("MainParent");
             MainParent.transform.parent = fullParent.transform;
             MainParent.transform.localPosition = new Vector3(3.568745f, 0, 0.06986117f);
 
-            GameObject AllElements = new GameObject("AllElements");
-            AllElements.transform.parent = MainParent.transform;
-            AllElements.transform.localPosition = new Vector3(-3.405421f, 0, -0.07000577f);
-            AllElements.transform.localScale = Vector3.one * 0.84f;
+            GameObject allElements = new GameObject("AllElements");
+            allElements.transform.parent = MainParent.transform;
+            allElements.transform.localPosition = new Vector3(-3.405421f, 0, -0.07000577f);
+            allElements.transform.localScale = Vector3.one * 0.84f;
 
             GameObject Element = new GameObject("Element");
             Mesh _mesh = Resources.Load<Mesh>("PRIDALINData/Models/Plane_LeftAnchor");
             Element.AddComponent<MeshFilter>().sharedMesh = _mesh;
             Element.AddComponent<MeshRenderer>();
             Element.name = "Element";
-            Element.transform.parent = AllElements.transform;
+            Element.transform.parent = allElements.transform;
             Element.transform.localPosition = new Vector3(0, 0, 0);
             Element.transform.localEulerAngles = new Vector3(0, 180, 0);
             Element.transform.localScale = new Vector3(1.344876f, 1.344876f, 1);

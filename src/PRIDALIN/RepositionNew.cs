@@ -16,8 +16,8 @@ namespace PRIDALIN
 		/// Adds 5 world units of x for each unit the screen aspect falls short of the ideal, signed
 		/// by the anchor. Center (0) never moves.
 		/// </summary>
-		public static Vector3 GetScreenRepositionVector(Vector3 sr, HorizontalAnchor _horizontalAnchor)
-		{ return  sr + Vector3.right * 5 * (int) _horizontalAnchor * (UIX.idealAspectRatio - UIX.aspectRatio); }
+		public static Vector3 GetScreenRepositionVector(Vector3 position, HorizontalAnchor _horizontalAnchor)
+		{ return  position + Vector3.right * 5 * (int) _horizontalAnchor * (UIX.idealAspectRatio - UIX.aspectRatio); }
 
 	
 // Use this for initialization
@@ -25,11 +25,11 @@ namespace PRIDALIN
 		{	
 			if(DoScaleAccToScreen){
 				
-				float val = UIX.aspectRatio/UIX.idealAspectRatio;
-				if(val < 1)
+				float scale = UIX.aspectRatio/UIX.idealAspectRatio;
+				if(scale < 1)
 				{		
 					Transform t=transform;
-					t.localScale =  t.localScale * val;
+					t.localScale =  t.localScale * scale;
 				}
 			}
 			
