@@ -67,14 +67,14 @@ public class EditorPridict : MonoBehaviour {
 	{
 		// Stored positive; setTimeForHeight reads the value set here.
 		Gravity = - Physics.gravity.y;
-		Vector3 tx = new Vector3();
-		tx.x = (Target.x - transform.position.x)/time;
-		tx.z = (Target.z - transform.position.z)/time;
+		Vector3 velocity = new Vector3();
+		velocity.x = (Target.x - transform.position.x)/time;
+		velocity.z = (Target.z - transform.position.z)/time;
 		// Inverts y = y0 + vy·t − g·t²/2. Example: time 2, g 9.81 and the same height give vy
 		// 9.81.
-		tx.y = (Target.y +(0.5f * Gravity * time*time)-transform.position.y)/time;
+		velocity.y = (Target.y +(0.5f * Gravity * time*time)-transform.position.y)/time;
 		
-		return tx;
+		return velocity;
 	}
 
 }

@@ -102,7 +102,7 @@ public GameObject FbButton2;
 
 	[HideInInspector]
 	public bool p;
-	private string s;
+	private string scoreText;
 
 	UIScript()
 	{
@@ -458,52 +458,52 @@ public GameObject FbButton2;
 		Grade.transform.localScale = Vector3.zero;
 		Animation2D.DoAnimate(FullDestrionImagePopup, new Vector3(0f, 0f, 10f), Animation2D.AnimationMode.LocalPosition, false, 0f, this.ac, 0.5f);
 		Animation2D.DoAnimate(Grade.transform, Vector3.one, Animation2D.AnimationMode.LocalScale, false, 0.5f, this.ac, 0.5f);
-		float g;
+		float movedPercent;
 		if (Current_Level == 2)
 		{
-			g = Room1Object.Instance.GetFullDestrotionPoint();
+			movedPercent = Room1Object.Instance.GetFullDestrotionPoint();
 		}
 		else
 		{
-			g = Room2Object.Instance.GetFullDestrotionPoint();
+			movedPercent = Room2Object.Instance.GetFullDestrotionPoint();
 		}
-		if (g < 0f)
+		if (movedPercent < 0f)
 		{
 			Grade.transform.GetChild(0).GetComponent<TextMesh>().text = "F";
 		}
-		else if (g < 10f)
+		else if (movedPercent < 10f)
 		{
 			Grade.transform.GetChild(0).GetComponent<TextMesh>().text = "E";
 		}
-		else if (g < 15f)
+		else if (movedPercent < 15f)
 		{
 			Grade.transform.GetChild(0).GetComponent<TextMesh>().text = "D";
 		}
-		else if (g < 20f)
+		else if (movedPercent < 20f)
 		{
 			Grade.transform.GetChild(0).GetComponent<TextMesh>().text = "D";
 		}
-		else if (g < 30f)
+		else if (movedPercent < 30f)
 		{
 			Grade.transform.GetChild(0).GetComponent<TextMesh>().text = "C";
 		}
-		else if (g < 40f)
+		else if (movedPercent < 40f)
 		{
 			Grade.transform.GetChild(0).GetComponent<TextMesh>().text = "C+";
 		}
-		else if (g < 50f)
+		else if (movedPercent < 50f)
 		{
 			Grade.transform.GetChild(0).GetComponent<TextMesh>().text = "B";
 		}
-		else if (g < 55f)
+		else if (movedPercent < 55f)
 		{
 			Grade.transform.GetChild(0).GetComponent<TextMesh>().text = "B+";
 		}
-		else if (g < 60f)
+		else if (movedPercent < 60f)
 		{
 			Grade.transform.GetChild(0).GetComponent<TextMesh>().text = "A";
 		}
-		else if (g >= 60f)
+		else if (movedPercent >= 60f)
 		{
 			Grade.transform.GetChild(0).GetComponent<TextMesh>().text = "A+";
 		}
@@ -550,34 +550,34 @@ public GameObject FbButton2;
 
 			if (ScoreIncrement < 1)
 			{
-				s = "000000";
+				scoreText = "000000";
 			}
 			else  if (ScoreIncrement < 10)
 			{
-				s = "00000";
+				scoreText = "00000";
 			}
 			else if (ScoreIncrement < 100)
 			{
-				s = "0000";
+				scoreText = "0000";
 			}
 			else if (ScoreIncrement < 1000)
 			{
-				s = "000";
+				scoreText = "000";
 			}
 			else  if (ScoreIncrement < 10000)
 			{
-				s = "00";
+				scoreText = "00";
 			}
 			else if (ScoreIncrement < 100000)
 			{
-				s = "0";
+				scoreText = "0";
 			}
 			else
 			{
-				s = "";
+				scoreText = "";
 			}
-			s = s + ScoreIncrement.ToString();
-			Score.text = s;
+			scoreText = scoreText + ScoreIncrement.ToString();
+			Score.text = scoreText;
 		}
 	}
 
